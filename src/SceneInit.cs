@@ -1,0 +1,149 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Title scene: creates the singletons and tilts cj with device acceleration.
+/// </summary>
+public class SceneInit : SceneBase
+{
+	public Transform cj;
+
+
+	Vector3 accer=Vector3.zero;
+
+		
+	float originX;
+	float z;
+	bool rotate=false;
+	Vector3 temp=Vector3.zero;
+	float speed=1;
+	float flag=1;
+	
+	void Awake()
+	{
+		//管理类
+		IOSAdManager.GetInstance();
+		SDKManager.GetInstance();
+		SoundManager.GetInstance();
+		LayerOderManager.GetInstance();
+		BaseAllSceneSingleton<KeyListener>.GetInstance();
+
+		Application.runInBackground=true;
+
+
+
+
+		// Game data loads before UserData and LoadingManager are first created.
+		GameData.GetInstance().GetData();
+
+
+		SDKManager.RemoveAD=PlayerPrefs.GetInt("removead",0);
+
+
+		UserData.GetInstance();
+
+
+		LoadingManager.GetInstance();
+
+
+		if (Application.platform==RuntimePlatform.Android)
+		{
+			// Android is capped at 30 fps, other platforms at 60.
+			Application.targetFrameRate = 30;
+		}
+		else
+		{
+			Application.targetFrameRate = 60;
+		}
+
+		ManagerScene.CurScene=this.transform;
+
+
+	}
+	
+
+	// Use this for initialization
+	void Start ()
+	{
+
+
+
+
+
+		
+		MicData micdata=new MicData("BGmenu",true);
+		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM",micdata);
+
+	}
+
+	private void OnGetData(string s)
+	{
+		Debug.Log(s);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		accer=Input.acceleration;
+
+		// Tilt changes of 0.04 or less are ignored to stop jitter.
+		if (Mathf.Abs(accer.x-originX)>0.04f)
+		{	
+			flag=-1;
+			if (accer.x>originX)
+			{
+				flag=1;
+			}
+			originX=accer.x;
+			rotate=true;
+			// Target angle is x acceleration times 20, clamped to -20..20.
+			z=accer.x*20;
+			
+			if (z>20)
+			{
+				z=20;
+			}
+
+			if (z<-20)
+			{
+				z=-20;
+			}
+
+			//反向区域
+			if (z<340&&z>180)
+			{
+				z=340;
+			}
+
+		}
+
+
+
+
+		if (rotate)
+		{
+			// Steps one degree per frame toward z and snaps to z when it passes it.
+			temp+=new Vector3(0,0,speed*flag);
+
+			if (flag>0)
+			{
+				if (temp.z>=z)
+				{
+					temp.z=z;
+					rotate=false;
+				}
+			}
+			else
+			{
+				if (temp.z<=z)
+				{
+					temp.z=z;
+					rotate=false;
+				}
+			}
+			
+			cj.localEulerAngles=temp;
+		}
+
+	}
+}

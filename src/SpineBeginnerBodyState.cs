@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Movement states for the hero character.
+/// </summary>
+public enum SpineBeginnerBodyState { Idle, Running, Jumping }
