@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Target that sits at the configured range with a small random sideways offset, rings a sound and
 /// flashes score rings on hit messages, and can tip over or stand up.
 /// </summary>
-public class AnimalJianba : MonoBehaviour
+public class AnimalJianba : Target
 {
 
     public Transform center;
@@ -55,13 +55,13 @@ public class AnimalJianba : MonoBehaviour
 
         if (GameConfig.GetInstance().GameMode == (int)GameModel.PVP)
         {
-            distance = GameConfig.GetInstance().pvpConfig.JianBaDistance;
+            distance = (float)GameConfig.GetInstance().pvpConfig.JianBaDistance;
             x = 0;
         }
         else
         {
-            distance = GameConfig.GetInstance().config.JianBaDistance;
-            x = GameConfig.GetInstance().config.JianBaX;
+            distance = GameConfig.config.TargetDistance;
+            x = GameConfig.config.TargetOffset;
         }
 
 
@@ -72,7 +72,7 @@ public class AnimalJianba : MonoBehaviour
         float z = distance - GameConfig.PreLen;
 
         transform.position = new Vector3(0 + x + sm, 0.15f, z);
-        wall = Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
+        wall = Instantiate(LoadingManager.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
         wall.transform.position = new Vector3(0, 0, z);
         // Only the last target to run Start stays registered as the shared aim center.
         GameConfig.GetInstance().JianBaCenter = center;

@@ -45,7 +45,7 @@ public class Arrow : MonoBehaviour {
     void Start()
     {
         myTransform = transform;
-        followCamera = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().ShootCamera;
+        followCamera = ManagerScene.CurScene.GetComponent<SceneBase>().ShootCamera;
         followCameraScript = followCamera.GetComponent<FollowTarget>();
         followCameraScript.Target = myTransform;
 
@@ -55,45 +55,45 @@ public class Arrow : MonoBehaviour {
         // found, the target's own transform is used.
         if (GameConfig.GetInstance().GameMode == 1)
         {
-            if (!GameConfig.GetInstance().IsSpLevel() && ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa)
+            if (!GameConfig.GetInstance().IsSpLevel() && ManagerScene.CurScene.GetComponent<SceneBase>().JianBa)
             {
-                if (GameConfig.GetInstance().config.JianbaMode == 4)
+                if (GameConfig.config.JianbaMode == 4)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<AnimalJianba>().center.parent;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<AnimalJianba>().center.parent;
                 }
-                else if (GameConfig.GetInstance().config.JianbaMode < 4)
+                else if (GameConfig.config.JianbaMode < 4)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<Jianba>().move;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<Jianba>().move;
                 }
                 else
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<SpecialJianba>().move;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<SpecialJianba>().move;
                 }
                 if (bazi == null)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.transform;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.transform;
                 }
             }
         }
         else
         {
-            if (ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa)
+            if (ManagerScene.CurScene.GetComponent<SceneBase>().JianBa)
             {
                 if (GameConfig.GetInstance().pvpConfig.JianbaMode == 4)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<AnimalJianba>().center.parent;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<AnimalJianba>().center.parent;
                 }
                 else if (GameConfig.GetInstance().pvpConfig.JianbaMode < 4)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<Jianba>().move;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<Jianba>().move;
                 }
                 else
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.GetComponent<SpecialJianba>().move;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.GetComponent<SpecialJianba>().move;
                 }
                 if (bazi == null)
                 {
-                    bazi = ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().JianBa.transform;
+                    bazi = ManagerScene.CurScene.GetComponent<SceneBase>().JianBa.transform;
                 }
             }
         }
@@ -424,9 +424,9 @@ public class Arrow : MonoBehaviour {
         Vector2 arrowPos = new Vector2(hitPos.x, hitPos.y);
         if((GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1) || GameConfig.GetInstance().GameMode == 1)
         {
-            // With the aim aid held, the local player's shot is scored as dead center. This must
-            // match GetHitPos and StayOnJianBa, which also snap to the center.
-            if (UserData.GetInstance().HaveMiaozhun())
+            // With the aim aid held, the local player's shot off a special level is scored as dead
+            // center, as GetHitPos and StayOnJianBa also snap it to the center.
+            if (UserData.GetInstance().HaveMiaozhun() && !GameConfig.GetInstance().IsSpLevel())
             {
                 arrowPos = new Vector2(GameConfig.GetInstance().JianBaCenter.position.x, GameConfig.GetInstance().JianBaCenter.position.y);
             }
@@ -505,16 +505,16 @@ public class Arrow : MonoBehaviour {
             if (GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1)
             {
                 z = -40f;
-                ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().handPlayer1.gameObject.SetActive(true);
+                ManagerScene.CurScene.GetComponent<SceneGame>().handPlayer1.gameObject.SetActive(true);
             }
             else
             {
                 z = 0;
-                ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().hand.gameObject.SetActive(true);
+                GameShare.Hand.gameObject.SetActive(true);
             }
             followCamera.DORotate(new Vector3(0, z, 0), 0.5f);
             MSGCenter.GetInstance().RunListener("Msg_JianbaDown", null);
-            ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().Hero.SetActive(false);
+            ManagerScene.CurScene.GetComponent<SceneBase>().Hero.SetActive(false);
 
             MSGCenter.GetInstance().RunListener("Msg_EnableJianbaMove", true);
         });
@@ -546,8 +546,8 @@ public class Arrow : MonoBehaviour {
         {
 
             followCamera.DORotate(new Vector3(0, 0, 0), 0.5f);
-            ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().hand.gameObject.SetActive(true);
-            ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().Hero.SetActive(false);
+            GameShare.Hand.gameObject.SetActive(true);
+            ManagerScene.CurScene.GetComponent<SceneBase>().Hero.SetActive(false);
             MSGCenter.GetInstance().RunListener("Msg_EnableJianbaMove", true);
         });
         seq.Append(followCamera.DOMove(new Vector3(0f, 0.761f, -35.85f), 0.5f).SetEase(Ease.OutSine));
@@ -616,7 +616,7 @@ public class Arrow : MonoBehaviour {
                 // and the hit point; x is zeroed so sideways aim does not change it. For example,
                 // len times tan(10 degrees) is about 0.176 of len, which is then clamped to 0.8 to
                 // 10.
-                Vector3 pre = hitPos - ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().hand.GetHandArrowPos();
+                Vector3 pre = hitPos - GameShare.Hand.GetComponent<CombineHero>().GetHandArrowPos();
                 pre.x = 0;
                 float angle = Vector3.Angle(pre, new Vector3(0f,0f,1f));
 
@@ -676,7 +676,7 @@ public class Arrow : MonoBehaviour {
                 float diry = Mathf.Sin(rdAngle) * dis;
                 hitPos = new Vector3(GameConfig.GetInstance().JianBaCenter.position.x + dirx , GameConfig.GetInstance().JianBaCenter.position.y + diry , GameConfig.GetInstance().JianBaCenter.position.z);
                 float len = GameConfig.ArrowStartLen;
-                Vector3 pre = hitPos - ManagerScene.GetInstance().CurScene.GetComponent<SceneGame>().handPlayer1.GetHandArrowPos();
+                Vector3 pre = hitPos - ManagerScene.CurScene.GetComponent<SceneGame>().handPlayer1.GetHandArrowPos();
                 pre.x = 0;
                 float angle = Vector3.Angle(pre, new Vector3(0f, 0f, 1f));
                 diry = Mathf.Abs(len * Mathf.Tan(angle * Mathf.Deg2Rad));

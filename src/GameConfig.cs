@@ -90,6 +90,22 @@ public class GameConfig {
 	public int yellow;
 	public int blue;
 
+	/// <summary>The current target's centre, set by the target's Start.</summary>
+	public Transform JianBaCenter;
+
+	// A PvP match's state: GameMode 1 is the single game (nothing here sets 2, PvP); turn 1 is
+	// the local player, 2 the rival, whose equipment, name, sex, shots left, score and
+	// pre-rolled rings (one a shot) are kept here.
+	public int GameMode = 1;
+	public int turn = 1;
+	public PvpLevelConfig pvpConfig;
+	public DataDefine PlayerData;
+	public string PlayerId;
+	public int sex;
+	public int HitNumPlayer1;
+	public int TotalBullPlayer1;
+	public int[] bulls = new int[5];
+
 
 	//**************************************************************
 	public void InitCurData(){
@@ -111,10 +127,11 @@ public class GameConfig {
 			}
 		}
 
-		// CurData refers to the same object as data, not a copy, so the resets below also clear
-		// data. CalResult's comparison with data.Score and data.Star therefore compares against
-		// this round's values.
-		CurData = data;
+		// CurData is this round's own copy of the record, so the resets below leave data, the
+		// saved best that CalResult compares against, as it was.
+		CurData = new LevelData();
+		CurData.id = data.id;
+		CurData.lastTime = data.lastTime;
 
 		CurData.Metal = false;
 		CurData.OneComplete = false;
@@ -183,6 +200,11 @@ public class GameConfig {
 		AddHit(-1);
 
 		MSGCenter.GetInstance().RunListener("Msg_DecreaseArrowNum", 1);
+	}
+
+	/// <summary>The local player's shot in a PvP match, spent as Shoot does.</summary>
+	public void ShootPlayer0(){
+		Shoot();
 	}
 
 	public void AddArrow(int num){
@@ -302,6 +324,18 @@ public class GameConfig {
 		TaskOneJudge();
 	}
 
+	/// <summary>A PvP shot's ring for the local player (0) or the rival (1).</summary>
+	public void OneShootResultPlayer0(int bull){
+		CurBull = bull;
+		TotalBull += bull;
+		MSGCenter.GetInstance().RunListener("Msg_BullNum", null);
+	}
+
+	public void OneShootResultPlayer1(int bull){
+		TotalBullPlayer1 += bull;
+		MSGCenter.GetInstance().RunListener("Msg_BullNum", null);
+	}
+
 	public void OneShootResultSp(int bull){
 		CurBull = bull;
 		// Special-level scoring adds the raw value with no miss counting and no arrow refunds.
@@ -397,7 +431,7 @@ public class GameConfig {
 				}
 			}
 			
-			if(config.levelId >= 30 && UserData.GetInstance().IsSuperLevelUnlock(1001)){
+			if(config.levelId >= 30 && !UserData.GetInstance().IsSuperLevelUnlock(1001)){
 				UserData.GetInstance().UnlockSuperLevel(1001);
 			}
 		}else{

@@ -35,6 +35,9 @@ public class GameData {
 	
 	public Dictionary<int, CoinConfig> CoinData = new Dictionary<int, CoinConfig>();
 
+	public Dictionary<int, ComConfig> comData = new Dictionary<int, ComConfig>();
+	public Dictionary<int, QuiverConfig> quiverData = new Dictionary<int, QuiverConfig>();
+
 	public GameData(){
 	}
 	
@@ -187,6 +190,29 @@ public class GameData {
 		}
 	}
 
+	public void DealComData(){
+		DataTable resultDataTable = Sql.ExecuteQuery("select * from comconfig");
+		for (int i = 0; i < resultDataTable.Rows.Count; i++){
+			DataRow theDataRow = resultDataTable.Rows[i];
+			ComConfig temp = new ComConfig();
+			temp.id = (int)theDataRow["id"];
+			temp.Name = (string)theDataRow["name"];
+			temp.Price = (int)theDataRow["price"];
+			comData[temp.id] = temp;
+		}
+	}
+
+	public void DealQuiverData(){
+		DataTable resultDataTable = Sql.ExecuteQuery("select * from quiverconfig");
+		for (int i = 0; i < resultDataTable.Rows.Count; i++){
+			DataRow theDataRow = resultDataTable.Rows[i];
+			QuiverConfig temp = new QuiverConfig();
+			temp.level = (int)theDataRow["level"];
+			temp.Price = (int)theDataRow["price"];
+			quiverData[temp.level] = temp;
+		}
+	}
+
 	/// <summary>
 	/// Fills all the tables. Call it after GetInstance, since Sql is created there.
 	/// </summary>
@@ -200,6 +226,8 @@ public class GameData {
 		DealBowData();
 		DealArrowData();
 		DealHeroData();
+		DealComData();
+		DealQuiverData();
 	}
 	
 	private void overrideDBFile(string fileName){

@@ -106,13 +106,13 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
 
         // The scene's shoot camera is cached here because Update and OnJianbaPerfect project world
         // points through it every frame.
-        shoot = BaseAllSceneSingleton<ManagerScene>.GetInstance().CurScene.GetComponent<SceneGame>().ShootCamera.GetComponent<Camera>();
+        shoot = ManagerScene.CurScene.GetComponent<SceneGame>().ShootCamera.GetComponent<Camera>();
         // ResetUI runs before Push, so all texts are filled before the panel enters the layer
         // stack.
         ResetUI(null);
         LayerOderManager.GetInstance().Push(this);
         SDKManager.EnterScene("GameLayer");
-        SDKManager.StartLevel(GameConfig.GetInstance().config.id);
+        SDKManager.StartLevel(GameConfig.config.levelId);
     }
 
     public void OnBack()
@@ -271,7 +271,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.price = GameData.GetInstance().arrowData[2].Price;
             // The prompt is a sibling of this panel, so it draws over it while this panel keeps
             // running.
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
             ClosewindBtnPanel();
@@ -293,7 +293,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.BuyType = 1;
             bd.id = 3;
             bd.price = GameData.GetInstance().arrowData[3].Price;
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
             ClosewindBtnPanel();
@@ -315,7 +315,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.BuyType = 1;
             bd.id = 4;
             bd.price = GameData.GetInstance().arrowData[4].Price;
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
             ClosewindBtnPanel();
@@ -337,7 +337,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.BuyType = 1;
             bd.id = 5;
             bd.price = GameData.GetInstance().arrowData[5].Price;
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
             ClosewindBtnPanel();
@@ -359,7 +359,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.BuyType = 1;
             bd.id = 6;
             bd.price = GameData.GetInstance().arrowData[6].Price;
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
             ClosewindBtnPanel();
@@ -375,7 +375,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             bd.BuyType = 2;
             bd.id = 2;
             bd.price = GameData.GetInstance().comData[2].Price;
-            GameObject sure = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/buySurePanel"));
+            GameObject sure = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/buySurePanel"));
             sure.transform.SetParent(transform.parent, false);
             sure.GetComponent<BuySurePanel>().data = bd;
         }
@@ -396,10 +396,10 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
                 // further ticks.
                 timeCounter = 0;
                 timeCircle.gameObject.SetActive(false);
-                BaseAllSceneSingleton<ManagerScene>.GetInstance().CurScene.GetComponent<SceneGame>().hand.gameObject.SetActive(false);
-                BaseAllSceneSingleton<ManagerScene>.GetInstance().CurScene.GetComponent<SceneGame>().timeOut = true;
+                GameShare.Hand.gameObject.SetActive(false);
+                ManagerScene.CurScene.GetComponent<SceneGame>().timeOut = true;
                 GameConfig.GetInstance().ShootPlayer0();
-                BaseAllSceneSingleton<ManagerScene>.GetInstance().CurScene.GetComponent<SceneGame>().ShootCamera.GetComponent<FollowTarget>().StopAndMove();
+                ManagerScene.CurScene.GetComponent<SceneGame>().ShootCamera.GetComponent<FollowTarget>().StopAndMove();
                 GameConfig.GetInstance().OneShootResultPlayer0(0);
                 BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableJianbaMove", true);
                 BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_DestroyLastArrow", null);
@@ -419,7 +419,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             float door2 = 244f - 242f * (1 - tFill);
             float door3 = 14f - 12f * (1 - tFill);
             timeobj.GetComponent<Image>().color = new Color(door1 / 255f, door2 / 255f, door3 / 255f, 1f);
-            Vector3 pos = BaseAllSceneSingleton<ManagerScene>.GetInstance().CurScene.GetComponent<SceneGame>().hand.GetZhunxingPos();
+            Vector3 pos = GameShare.Hand.GetComponent<HeroContrl>().GetZhunxingPos();
             Vector2 scrPoint = shoot.WorldToScreenPoint(pos);
             // The screen point is rescaled to a 1080x1920 reference; on a 540x960 screen,
             // (270,480) becomes (540,960).
@@ -589,7 +589,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
     {
         if (GameConfig.GetInstance().GameMode == 1)
         {
-            if (GameConfig.GetInstance().config.WindMax <= 0)
+            if (GameConfig.config.WindMax <= 0)
             {
                 WindBg.SetActive(false);
             }
@@ -615,7 +615,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
 
     public void OnVideoSuccess(object data)
     {
-        GameObject earn = (GameObject)Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/ui/earnPanel"));
+        GameObject earn = (GameObject)Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/earnPanel"));
         earn.transform.SetParent(transform.parent, false);
         // Moves this panel, not the new earn panel, to last sibling, so this panel draws on top.
         transform.SetAsLastSibling();

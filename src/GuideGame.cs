@@ -17,13 +17,6 @@ public class GuideGame :SceneBase
     private Vector3 ReadyPos;
     private Vector3 SightPos;
 
-    public Transform ShootCamera;
-
-    public GameObject JianBa { get; private set; }
-
-
-	[HideInInspector]
-	public GameObject Hero;
     private Animator HeroAnimator;
 
 
@@ -58,9 +51,12 @@ public class GuideGame :SceneBase
 
     private void InitGuideData()
     {
+        GameConfig.config = Resources.Load("levels/level_1") as LevelInfo;
+        // The level-1 record and round state, as a game level gets them before SceneGame's InitGame.
+        GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(GameConfig.config.levelId);
+        GameConfig.GetInstance().InitCurData();
     	GameConfig.GetInstance().ArrowNum = 3;
 		GameConfig.GetInstance().HitNum = 3;
-        GameConfig.config = Resources.Load("levels/level_1") as LevelInfo;
     }
 
     void OnDestroy()

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Fixed or side-to-side target; movement can be switched on and off by message.
 /// </summary>
-public class Jianba : MonoBehaviour
+public class Jianba : Target
 {
 
     public Transform center;
@@ -42,7 +42,7 @@ public class Jianba : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        speed = GameConfig.GetInstance().JianbaSpeed * 0.01f;
+        speed = GameShare.moveSpeed * 0.01f;
 
         source = GetComponent<AudioSource>();
         source.loop = false;
@@ -53,13 +53,13 @@ public class Jianba : MonoBehaviour
 
         if (GameConfig.GetInstance().GameMode == (int)GameModel.PVP)
         {
-            distance = GameConfig.GetInstance().pvpConfig.JianBaDistance;
+            distance = (float)GameConfig.GetInstance().pvpConfig.JianBaDistance;
             x = 0;
         }
         else
         {
-            distance = GameConfig.GetInstance().config.JianBaDistance;
-            x = GameConfig.GetInstance().config.JianBaX;
+            distance = GameConfig.config.TargetDistance;
+            x = GameConfig.config.TargetOffset;
         }
 
         float z = distance - GameConfig.PreLen;
@@ -75,7 +75,7 @@ public class Jianba : MonoBehaviour
         }
 
 
-        wall = Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
+        wall = Instantiate(LoadingManager.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
 
         wall.transform.position = new Vector3(0, 0, z);
 

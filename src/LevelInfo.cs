@@ -18,4 +18,10 @@ public class LevelInfo : ScriptableObject {	[SerializeField]	public int levelId 
 	/// </summary>
 	[SerializeField]	public int taskTwoType = 1;		[SerializeField]	public int taskTwoNum = 10;		[SerializeField]	public int taskThreeType = 1;		[SerializeField]	public int taskThreeNum = 10;		[SerializeField]	public string tip;		[SerializeField]	public float targetMoveSpeed = 1f;
 
+	/// <summary>
+	/// The target prefab's kind, as Arrow reads it: 0 to 3 Jianba, 4 AnimalJianba, above 4
+	/// SpecialJianba.
+	/// </summary>
+	[SerializeField]	public int JianbaMode;
+
 }

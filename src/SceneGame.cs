@@ -10,14 +10,12 @@ using System.Collections.Generic;
 /// </summary>
 public class SceneGame : SceneBase
 {
-	public Transform ShootCamera;
-
 	Vector3 StartPos, ShootPos, ReadyPos, SightPos;
 
-	[HideInInspector]
-	public GameObject Hero;
-	public GameObject JianBa{ get; private set;}
 	Animator HeroAnimator;
+	// The rival's hand and the shot timer's end, for a PvP match.
+	public CombineHero handPlayer1;
+	public bool timeOut;
 
 	/// <summary>
 	/// Set once the first tap has moved the camera to the shooting pose; blocks a second entry
@@ -426,6 +424,9 @@ public class SceneGame : SceneBase
 		ShootCamera.GetComponent<FollowTarget> ().ResetPos ();
 		GameShare.HandBreath.ResetAngle ();
 		GameShare.Hand.GetComponent<HeroContrl> ().ResetPos ();
+		// An animal target falls and is gone after a hit (Msg_JianbaDown); a new one takes its place.
+		if (!JianBa)
+			SetJianBa ();
 		SetArrow ();
 		if (!GameConfig.GetInstance ().CanShoot ()) {
 			gamePanel.GetComponent<ViewGame> ().ShowFinishLabel ();

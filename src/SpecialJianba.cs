@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Target that loops through child waypoints named "way0 (i)" for i from 0 to ListSize−1.
 /// </summary>
-public class SpecialJianba : MonoBehaviour
+public class SpecialJianba : Target
 {
 
     public Transform center;
@@ -50,7 +50,7 @@ public class SpecialJianba : MonoBehaviour
         myTransform = transform;
 
         // Converts the config speed; 50 gives 0.5 units per second.
-        speed = GameConfig.GetInstance().JianbaSpeed * 0.01f;
+        speed = GameShare.moveSpeed * 0.01f;
         source = GetComponent<AudioSource>();
         source.loop = false;
 
@@ -60,20 +60,20 @@ public class SpecialJianba : MonoBehaviour
 
         if (GameConfig.GetInstance().GameMode == (int)GameModel.PVP)
         {
-            distance = GameConfig.GetInstance().pvpConfig.JianBaDistance;
+            distance = (float)GameConfig.GetInstance().pvpConfig.JianBaDistance;
             x = 0;
         }
         else
         {
-            distance = GameConfig.GetInstance().config.JianBaDistance;
-            x = GameConfig.GetInstance().config.JianBaX;
+            distance = GameConfig.config.TargetDistance;
+            x = GameConfig.config.TargetOffset;
         }
 
         float z = distance - GameConfig.PreLen;
 
         // Unlike the other targets, this one gets no random sideways jitter.
         transform.position = new Vector3(0 + x, 0.15f, z);
-        wall = Instantiate(BaseAllSceneSingleton<LoadingManager>.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
+        wall = Instantiate(LoadingManager.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
 
         wall.transform.position = new Vector3(0, 0, z);
 

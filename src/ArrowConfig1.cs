@@ -1,0 +1,12 @@
+
+/// <summary>
+/// An arrowconfig row.
+/// </summary>
+public class ArrowConfig1 {
+	public int id;
+	public string Name;
+	/// <summary>Share of the wind the arrow resists, 0 to 1.</summary>
+	public double Defend;
+	public int Price;
+	public float lastTime;
+}

@@ -1,0 +1,220 @@
+// Stand-in for UnityEngine's built-in components and assets (camera, physics, animation, audio, meshes, materials), WWW and the Android bridge; state only, no drawing or sound.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		[SerializeField] float m_FieldOfView = 60f;
+		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+
+		/// <summary>The first active camera tagged MainCamera, else the first active camera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				Camera first = null;
+				foreach (GameObject go in Engine.objects)
+				{
+					if (!go.activeInHierarchy) continue;
+					Camera c = go.GetComponent<Camera>();
+					if (c == null || !c.enabled) continue;
+					if (go.tag == "MainCamera") return c;
+					if (first == null) first = c;
+				}
+				return first;
+			}
+		}
+
+		float TanHalf { get { return (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad); } }
+		float Aspect { get { return (float)Screen.width / Screen.height; } }
+
+		/// <summary>Pixels from the bottom left; z is the distance in front of the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float h = Screen.height * 0.5f, w = Screen.width * 0.5f;
+			if (Math.Abs(l.z) < 1e-6f) return new Vector3(w, h, l.z);
+			return new Vector3(w + l.x / (l.z * TanHalf * Aspect) * w, h + l.y / (l.z * TanHalf) * h, l.z);
+		}
+		public Ray ScreenPointToRay(Vector3 pos)
+		{
+			float h = Screen.height * 0.5f, w = Screen.width * 0.5f;
+			Vector3 d = new Vector3((pos.x - w) / w * TanHalf * Aspect, (pos.y - h) / h * TanHalf, 1);
+			return new Ray(transform.position, transform.rotation * d);
+		}
+	}
+
+	public class Collider : Component
+	{
+		[SerializeField] bool m_Enabled = true;
+		[SerializeField] bool m_IsTrigger;
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
+		internal virtual bool Bounds(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		[SerializeField] Vector3 m_Center;
+		[SerializeField] Vector3 m_Size = Vector3.one;
+		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
+
+		/// <summary>World box from position, center and size times the lossy scale; rotation is ignored.</summary>
+		internal override bool Bounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 s = transform.lossyScale;
+			Vector3 c = transform.position + Vector3.Scale(m_Center, s);
+			Vector3 half = Vector3.Scale(m_Size, s) * 0.5f;
+			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
+			min = c - half;
+			max = c + half;
+			return true;
+		}
+	}
+
+	public class Animator : Behaviour
+	{
+		[NonSerialized] internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		/// <summary>The state last played, by name (or hash as text when played by hash).</summary>
+		[NonSerialized] internal string state;
+		public void Play(int stateNameHash) { state = stateNameHash.ToString(); }
+		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get { return 0; } }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		[SerializeField] AudioClip m_Clip;
+		[SerializeField] bool m_Loop, m_Mute;
+		[SerializeField] float m_Volume = 1;
+		[NonSerialized] bool playing;
+		[NonSerialized] float playedAt;
+		/// <summary>Stand-in state: the clip last started by Play or PlayOneShot.</summary>
+		[NonSerialized] public AudioClip lastPlayed;
+
+		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
+		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
+		/// <summary>A looping clip plays until Stop; a clip without a loop lasts its length.</summary>
+		public bool isPlaying { get { return playing && m_Clip != null && (m_Loop || Time.time - playedAt < m_Clip.length); } }
+		public void Play() { playing = true; playedAt = Time.time; lastPlayed = m_Clip; }
+		public void Stop() { playing = false; }
+		public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
+	}
+
+	public class Mesh : Object
+	{
+		public int subMeshCount { get; set; } = 1;
+		/// <summary>Each combine instance gives one submesh unless they are merged into one.</summary>
+		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
+		{
+			subMeshCount = mergeSubMeshes ? 1 : combine.Length;
+		}
+	}
+
+	public struct CombineInstance
+	{
+		public Mesh mesh { get; set; }
+		public int subMeshIndex { get; set; }
+	}
+
+	public class Shader : Object
+	{
+		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!found.TryGetValue(name, out s) || s == null) found[name] = s = new Shader { name = name };
+			return s;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Shader shader { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	public class Sprite : Object { }
+
+	public class Renderer : Component
+	{
+		[SerializeField] bool m_Enabled = true;
+		[SerializeField] Material[] m_Materials = new Material[0];
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+		public Material[] sharedMaterials { get { return m_Materials.ToArray(); } set { m_Materials = value ?? new Material[0]; } }
+		public Material[] materials { get { return m_Materials.ToArray(); } set { m_Materials = value ?? new Material[0]; } }
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		[SerializeField] Transform[] m_Bones = new Transform[0];
+		[SerializeField] Mesh m_Mesh;
+		public Transform[] bones { get { return m_Bones.ToArray(); } set { m_Bones = value ?? new Transform[0]; } }
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
+	}
+
+	/// <summary>Reads a file path or file:// URL at once.</summary>
+	[Obsolete("Use UnityWebRequest")]
+	public class WWW : IDisposable
+	{
+		public WWW(string url)
+		{
+			string path = url.StartsWith("file://") ? url.Substring(7) : url;
+			try { bytes = File.ReadAllBytes(path); }
+			catch (Exception e) { error = e.Message; }
+		}
+		public bool isDone { get { return true; } }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; }
+		public void Dispose() { }
+	}
+
+	/// <summary>The Android side: every call logs; int calls answer 0 (no ad ready); "pay" answers unpaid
+	/// on the next frame through OnPayFailed(id) on the object "sdkmanager", as UnitySendMessage would.</summary>
+	public class AndroidJavaObject : IDisposable
+	{
+		readonly string className;
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public T GetStatic<T>(string fieldName)
+		{
+			Debug.Log("Android: " + className + "." + fieldName);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
+			return default(T);
+		}
+		public void CallStatic(string methodName, params object[] args)
+		{
+			Debug.Log("Android: " + methodName + "(" + string.Join(", ", args) + ")");
+			if (methodName == "pay")
+			{
+				string id = args.Length > 0 ? args[0] + "" : "";
+				Engine.nextFrame.Add(() => Engine.SendMessage("sdkmanager", "OnPayFailed", id));
+			}
+		}
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			Debug.Log("Android: " + methodName + "(" + string.Join(", ", args) + ")");
+			return default(T);
+		}
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

@@ -1,0 +1,185 @@
+// Stand-in for UnityEngine.UI (Text, Image, Button, Toggle, CanvasGroup, CanvasScaler), UnityEngine.Events and UnityEngine.EventSystems: state and events only, no layout or drawing.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	/// <summary>A listener a prefab names: a method of a component.</summary>
+	[Serializable]
+	public class PersistentCall
+	{
+		public Object target;
+		public string methodName;
+	}
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		[SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+		[NonSerialized] protected List<Delegate> runtime = new List<Delegate>();
+
+		public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
+
+		/// <summary>The prefab's listeners; the listeners added in code come after them, as in Unity.</summary>
+		protected void InvokePersistent(object[] args)
+		{
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+			{
+				if (call.target == null) continue;
+				MethodInfo m = FindMethod(call.target.GetType(), call.methodName, args.Length);
+				if (m == null) { Debug.LogError("Missing listener method " + call.target.GetType().Name + "." + call.methodName); continue; }
+				try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args); }
+				catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			}
+		}
+
+		static MethodInfo FindMethod(Type t, string name, int argc)
+		{
+			for (; t != null; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == name && (m.GetParameters().Length == 0 || m.GetParameters().Length == argc)) return m;
+			return null;
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) { runtime.Add(call); }
+		public void RemoveListener(UnityAction call) { runtime.Remove(call); }
+		public void Invoke() { InvokePersistent(new object[0]); foreach (UnityAction a in runtime.ToArray()) a(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
+		public void Invoke(T0 arg0) { InvokePersistent(new object[] { arg0 }); foreach (UnityAction<T0> a in runtime.ToArray()) a(arg0); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+	using UnityEngine.EventSystems;
+
+	public class Graphic : UIBehaviour
+	{
+		[SerializeField] Color m_Color = Color.white;
+		public Color color { get { return m_Color; } set { m_Color = value; } }
+	}
+
+	public class Text : Graphic
+	{
+		[SerializeField] string m_Text = "";
+		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+	}
+
+	public class Image : Graphic
+	{
+		[SerializeField] Sprite m_Sprite;
+		[SerializeField] float m_FillAmount = 1;
+		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		[SerializeField] bool m_Interactable = true;
+		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+
+		/// <summary>Interactable, and no CanvasGroup above it blocks interaction.</summary>
+		public bool IsInteractable()
+		{
+			if (!m_Interactable) return false;
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				CanvasGroup g = t.GetComponent<CanvasGroup>();
+				if (g != null && g.enabled && !g.interactable) return false;
+			}
+			return true;
+		}
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+	}
+
+	public class Toggle : Selectable
+	{
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		[SerializeField] bool m_IsOn;
+		[SerializeField] ToggleGroup m_Group;
+		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
+		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public ToggleGroup group { get { return m_Group; } set { m_Group = value; } }
+		internal bool InGroup(ToggleGroup g) { return ReferenceEquals(m_Group, g) && enabled && gameObject.activeInHierarchy; }
+
+		/// <summary>A change raises onValueChanged (not on a prefab template). In an active group, turning on turns the
+		/// others off, and the last one on stays on unless the group allows switching off, as Unity does.</summary>
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value) return;
+				m_IsOn = value;
+				if (gameObject.template) return;
+				if (m_Group != null && m_Group.enabled && m_Group.gameObject.activeInHierarchy && InGroup(m_Group)
+					&& (m_IsOn || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+				{
+					m_IsOn = true;
+					m_Group.NotifyToggleOn(this);
+				}
+				m_OnValueChanged.Invoke(m_IsOn);
+			}
+		}
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		[SerializeField] bool m_AllowSwitchOff;
+		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
+		IEnumerable<Toggle> Toggles()
+		{
+			foreach (GameObject go in Engine.objects.ToArray())
+				foreach (Component c in go.components.ToArray())
+					if (c is Toggle t && !t.destroyed && t.InGroup(this)) yield return t;
+		}
+		public bool AnyTogglesOn() { foreach (Toggle t in Toggles()) if (t.isOn) return true; return false; }
+		public void NotifyToggleOn(Toggle toggle)
+		{
+			foreach (Toggle t in Toggles()) if (!ReferenceEquals(t, toggle)) t.isOn = false;
+		}
+	}
+
+	public class CanvasScaler : UIBehaviour
+	{
+		[SerializeField] float m_MatchWidthOrHeight;
+		public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
+	}
+}
+
+namespace UnityEngine
+{
+	public class CanvasGroup : Behaviour
+	{
+		[SerializeField] float m_Alpha = 1;
+		[SerializeField] bool m_Interactable = true;
+		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
+		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+	}
+}
