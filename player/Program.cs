@@ -12,7 +12,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "archery");
+		string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "archery");
 		Engine.Reset(save);
 		Engine.SceneBuilder = Scenes.Build;
 		Engine.LoadFirstScene("init");

@@ -195,8 +195,8 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             // Ids 2 to 6 map to winds[0..4], so id 4 takes the sprite of winds[2].
             Item1.GetComponent<Image>().sprite = winds[GameConfig.GetInstance().DefWind.id - 2].GetComponent<Image>().sprite;
             Windbuff.SetActive(true);
-            // N0 prints the defence with group separators and no decimals; 1500 shows as "-1,500".
-            windTxt.text = "-" + string.Format("{0:N0}", GameConfig.GetInstance().DefWind.Defend);
+            // Defend is the share of wind the guard takes off, so 0.4 shows as "-40%".
+            windTxt.text = "-" + string.Format("{0:0%}", GameConfig.GetInstance().DefWind.Defend);
         }
         RefreshWindBtns();
         //是否有弓

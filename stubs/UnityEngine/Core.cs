@@ -86,6 +86,18 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(RectTransform) && !(transform is RectTransform))
+			{
+				// As in Unity, the Transform becomes a RectTransform: same parent, place and children.
+				Transform old = transform, p = old.parent;
+				int at = p is null ? 0 : p.children.IndexOf(old);
+				RectTransform rt = new RectTransform { localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale };
+				old.Attach(null);
+				rt.Attach(p);
+				rt.SetSiblingIndex(at);
+				foreach (Transform child in old.children.ToArray()) child.Attach(rt);
+				ReplaceTransform(rt);
+			}
 			if (typeof(Transform).IsAssignableFrom(type)) return transform;
 			Component c = AttachNew(type);
 			if (activeInHierarchy) Engine.Activate(this);
