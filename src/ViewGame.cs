@@ -69,30 +69,13 @@ public class ViewGame : MonoBehaviour
 		OnArrowNum(null);
 		OnBullNum(null);
 		LevelInfo config = GameConfig.config;
-		taskTxt[0].text = TaskText(1, config.taskOneScore);
-		taskTxt[1].text = TaskText(config.taskTwoType, config.taskTwoNum);
-		taskTxt[2].text = TaskText(config.taskThreeType, config.taskThreeNum);
+		taskTxt[0].text = GameData.GetInstance().GetTaskDesc(1, config.taskOneScore);
+		taskTxt[1].text = GameData.GetInstance().GetTaskDesc(config.taskTwoType, config.taskTwoNum);
+		taskTxt[2].text = GameData.GetInstance().GetTaskDesc(config.taskThreeType, config.taskThreeNum);
 		LevelData cur = GameConfig.GetInstance().CurData;
 		taskDone[0].SetActive(cur.OneComplete);
 		taskDone[1].SetActive(cur.TwoComplete);
 		taskDone[2].SetActive(cur.ThreeComplete);
-	}
-
-	/// <summary>
-	/// Task types as GameConfig judges them: 1 points, 2 hits of 9 or more, 3 hits of 10 or more,
-	/// 4 misses under the limit, 5 bull's eyes.
-	/// </summary>
-	string TaskText(int type, int num)
-	{
-		switch (type)
-		{
-		case 1: return "Score " + num + " points";
-		case 2: return num + " hits of 9 or more";
-		case 3: return num + " hits of 10 or more";
-		case 4: return "Fewer than " + num + " misses";
-		case 5: return num + " bull's eyes";
-		}
-		return string.Empty;
 	}
 
 	public void OnArrowNum(object data)

@@ -45,7 +45,7 @@ public class LevelTests
 		Assert.True(GameShare.Hand.gameObject.activeSelf);
 		string screen = Game.Screen();
 		Assert.Contains("tipTxt: Drag to aim", screen);
-		Assert.Contains("task3: 1 hits of 9 or more", screen);
+		Assert.Contains("task3: Hit <color=red>1</color> time \nmore than 9 rings", screen);
 		Shoot();
 		// A bull's eye (11) gives two arrows back: 5 - 1 + 2.
 		Assert.Contains("arrowNum: 6", Game.Screen());
