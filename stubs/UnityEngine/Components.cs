@@ -9,25 +9,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		[SerializeField] float m_FieldOfView = 60f;
-		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-
-		/// <summary>The first active camera tagged MainCamera, else the first active camera.</summary>
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (GameObject go in Engine.objects)
-				{
-					if (!go.activeInHierarchy) continue;
-					Camera c = go.GetComponent<Camera>();
-					if (c == null || !c.enabled) continue;
-					if (go.tag == "MainCamera") return c;
-					if (first == null) first = c;
-				}
-				return first;
-			}
-		}
 
 		float TanHalf { get { return (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad); } }
 		float Aspect { get { return (float)Screen.width / Screen.height; } }
@@ -40,19 +21,13 @@ namespace UnityEngine
 			if (Math.Abs(l.z) < 1e-6f) return new Vector3(w, h, l.z);
 			return new Vector3(w + l.x / (l.z * TanHalf * Aspect) * w, h + l.y / (l.z * TanHalf) * h, l.z);
 		}
-		public Ray ScreenPointToRay(Vector3 pos)
-		{
-			float h = Screen.height * 0.5f, w = Screen.width * 0.5f;
-			Vector3 d = new Vector3((pos.x - w) / w * TanHalf * Aspect, (pos.y - h) / h * TanHalf, 1);
-			return new Ray(transform.position, transform.rotation * d);
-		}
 	}
 
 	public class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 		[SerializeField] bool m_IsTrigger;
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+		public bool enabled { get { return m_Enabled; } }
 		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 		internal virtual bool Bounds(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
 	}
@@ -85,7 +60,6 @@ namespace UnityEngine
 		public void Play(int stateNameHash) { state = stateNameHash.ToString(); }
 		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 	}
 
 	public class AudioClip : Object
@@ -96,7 +70,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] bool m_Loop, m_Mute;
+		[SerializeField] bool m_Loop;
 		[SerializeField] float m_Volume = 1;
 		[NonSerialized] bool playing;
 		[NonSerialized] float playedAt;
@@ -105,7 +79,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		/// <summary>A looping clip plays until Stop; a clip without a loop lasts its length.</summary>
 		public bool isPlaying { get { return playing && m_Clip != null && (m_Loop || Time.time - playedAt < m_Clip.length); } }
@@ -154,7 +127,7 @@ namespace UnityEngine
 		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material[] m_Materials = new Material[0];
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public Material[] sharedMaterials { get { return m_Materials.ToArray(); } set { m_Materials = value ?? new Material[0]; } }
+		public Material[] sharedMaterials { get { return m_Materials.ToArray(); } }
 		public Material[] materials { get { return m_Materials.ToArray(); } set { m_Materials = value ?? new Material[0]; } }
 	}
 
@@ -170,7 +143,7 @@ namespace UnityEngine
 
 	/// <summary>Reads a file path or file:// URL at once.</summary>
 	[Obsolete("Use UnityWebRequest")]
-	public class WWW : IDisposable
+	public class WWW
 	{
 		public WWW(string url)
 		{
@@ -181,7 +154,6 @@ namespace UnityEngine
 		public bool isDone { get { return true; } }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
-		public void Dispose() { }
 	}
 
 	/// <summary>The Android side: every call logs; int calls answer 0 (no ad ready); "pay" answers unpaid
@@ -189,7 +161,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string className;
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 		public T GetStatic<T>(string fieldName)
 		{
 			Debug.Log("Android: " + className + "." + fieldName);

@@ -68,7 +68,7 @@ namespace UnityEngine
 		public int layer
 		{
 			get { return m_Layer; }
-			set { if (value < 0 || value > 31) throw new ArgumentException("A game object can only be in one layer. The layer needs to be in the range [0...31]"); m_Layer = value; }
+			set { m_Layer = value; }
 		}
 		public bool activeSelf { get { return activeSelfField; } }
 		/// <summary>Active itself and all its parents (templates loaded from Resources never are).</summary>
@@ -160,11 +160,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } internal set { m_GameObject = value; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public string tag { get { return m_GameObject.tag; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 	}
 
 	public class Behaviour : Component
@@ -173,7 +172,6 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return m_Enabled; }
-			set { if (m_Enabled == value) return; m_Enabled = value; if (this is MonoBehaviour mb) Engine.EnabledChanged(mb); }
 		}
 	}
 
@@ -200,9 +198,7 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object { }
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		readonly IEnumerator routine;
@@ -247,13 +243,13 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -270,7 +266,7 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until - 1e-4f; } }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal int readyFrame = -1;
 		internal bool finished;
@@ -295,7 +291,5 @@ namespace UnityEngine
 	public sealed class CreateAssetMenuAttribute : Attribute
 	{
 		public string menuName { get; set; }
-		public string fileName { get; set; }
-		public int order { get; set; }
 	}
 }

@@ -4,7 +4,7 @@
 //   Engine.Reset(persistentDataPath)  a clean engine: forgets every object (DontDestroyOnLoad ones too, with no messages),
 //                                     the Resources cache, coroutines, pending destroys and scene loads, input, time (timeScale 1),
 //                                     Log, Errors and QuitRequested; sets Application.persistentDataPath (created) and reloads
-//                                     PlayerPrefs from it; then raises Engine.OnReset (for the host to reset game statics).
+//                                     PlayerPrefs from it.
 //   Engine.SceneBuilder               Func<string, GameObject>: builds the named scene and returns its root. A scene switch destroys
 //                                     every object not kept by DontDestroyOnLoad, sets ActiveSceneName, then calls it; the objects
 //                                     it makes get Awake/OnEnable only after it returns (as a scene's saved fields come first).
@@ -24,7 +24,7 @@
 //   Engine.ActiveSceneName, Engine.SceneRoot, Engine.FrameCount, Engine.QuitRequested (Application.Quit was called).
 //   Engine.Log (every Debug line), Engine.Errors (errors and exceptions caught in messages, coroutines, callbacks),
 //   Engine.EchoLog (default true: Debug lines also go to the console), Engine.CheckoutPath (the folder holding
-//   Assets/Resources; found by walking up from AppContext.BaseDirectory, else the working folder; settable).
+//   Assets/Resources; found by walking up from AppContext.BaseDirectory, else the working folder).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,7 +39,6 @@ namespace UnityEngine
 	{
 		public const float Step = 1f / 60f;
 		public static Func<string, GameObject> SceneBuilder;
-		public static event Action OnReset;
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
 		public static bool EchoLog = true;
@@ -59,7 +58,6 @@ namespace UnityEngine
 						if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Resources"))) return checkout = d.FullName;
 				return checkout = AppContext.BaseDirectory;
 			}
-			set { checkout = value; }
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -89,7 +87,6 @@ namespace UnityEngine
 			Application.persistentDataPath = persistentDataPath;
 			Directory.CreateDirectory(persistentDataPath);
 			PlayerPrefs.Load();
-			OnReset?.Invoke();
 		}
 
 		public static void LoadFirstScene(string name) { SwitchScene(name); }
@@ -317,13 +314,6 @@ namespace UnityEngine
 			else if (was && !now) Deactivate(go);
 		}
 
-		internal static void EnabledChanged(MonoBehaviour mb)
-		{
-			if (building || !mb.awoken || !mb.gameObject.activeInHierarchy) return;
-			if (mb.enabled && !mb.enabledState) { mb.enabledState = true; Send(mb, "OnEnable"); }
-			else if (!mb.enabled && mb.enabledState) { mb.enabledState = false; Send(mb, "OnDisable"); }
-		}
-
 		static void ProcessDestroys()
 		{
 			while (pendingDestroy.Count > 0)
@@ -392,8 +382,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public TouchPhase phase { get; set; }
-		public Vector2 position { get; set; }
+		public TouchPhase phase { get; }
 	}
 
 	/// <summary>The host's pointer (mouse button 0) and back key; no touches, no tilt.</summary>
@@ -465,14 +454,12 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return store.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { store.ints.Remove(key); store.strings[key] = value; Save(); }
-		public static bool HasKey(string key) { return store.ints.ContainsKey(key) || store.strings.ContainsKey(key); }
 		public static void DeleteAll() { store = new Store(); Save(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Write(message + "", false); }
-		public static void LogWarning(object message) { Write("Warning: " + message, false); }
 		public static void LogError(object message) { Write("Error: " + message, true); }
 		static void Write(string line, bool error)
 		{
@@ -493,17 +480,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>Switches at the end of the frame.</summary>
 		public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
 		/// <summary>Switches at the end of the next frame on which allowSceneActivation is true; isDone then.</summary>
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadSceneAsync(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveSceneName }; }
 	}
 }

@@ -22,8 +22,6 @@ namespace UnityEngine.Events
 		[SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 		[NonSerialized] protected List<Delegate> runtime = new List<Delegate>();
 
-		public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-
 		/// <summary>The prefab's listeners; the listeners added in code come after them, as in Unity.</summary>
 		protected void InvokePersistent(object[] args)
 		{
@@ -50,7 +48,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { runtime.Add(call); }
-		public void RemoveListener(UnityAction call) { runtime.Remove(call); }
 		public void Invoke() { InvokePersistent(new object[0]); foreach (UnityAction a in runtime.ToArray()) a(); }
 	}
 
@@ -58,7 +55,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
 		public void Invoke(T0 arg0) { InvokePersistent(new object[] { arg0 }); foreach (UnityAction<T0> a in runtime.ToArray()) a(arg0); }
 	}
 }
@@ -124,7 +120,7 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_IsOn;
 		[SerializeField] ToggleGroup m_Group;
 		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
-		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
 		public ToggleGroup group { get { return m_Group; } set { m_Group = value; } }
 		internal bool InGroup(ToggleGroup g) { return ReferenceEquals(m_Group, g) && enabled && gameObject.activeInHierarchy; }
 
@@ -152,7 +148,7 @@ namespace UnityEngine.UI
 	public class ToggleGroup : UIBehaviour
 	{
 		[SerializeField] bool m_AllowSwitchOff;
-		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
+		public bool allowSwitchOff { get { return m_AllowSwitchOff; } }
 		IEnumerable<Toggle> Toggles()
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
