@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (assets read from Assets/Resources/<path>.json, see DESIGN section 4) and for Instantiate's copying.
+// Stand-in for UnityEngine.Resources and for Instantiate's copying. An asset is Assets/Resources/<path>.json: a prefab (name, components with their fields, children) or {"script": Type, fields...}.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,7 +43,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Builds assets from their JSON form (DESIGN section 4).</summary>
+	/// <summary>Builds assets from their JSON form.</summary>
 	static class AssetReader
 	{
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
