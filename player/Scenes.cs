@@ -84,7 +84,6 @@ public static class Scenes
 			return false;
 		GameShare.CurMode = super ? 2 : 1;
 		GameConfig.config = Resources.Load((super ? "superlevels/level_" : "levels/level_") + n) as LevelInfo;
-		GameConfig.GetInstance().LevelId = n;
 		GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(n);
 		MSGCenter.GetInstance().RunListener("Msg_GoTo", "game");
 		return true;

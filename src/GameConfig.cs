@@ -130,8 +130,6 @@ public class GameConfig {
 		// CurData is this round's own copy of the record, so the resets below leave data, the
 		// saved best that CalResult compares against, as it was.
 		CurData = new LevelData();
-		CurData.id = data.id;
-		CurData.lastTime = data.lastTime;
 
 		CurData.Metal = false;
 		CurData.OneComplete = false;

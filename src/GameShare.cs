@@ -16,12 +16,12 @@ public class GameShare {
 	/// <summary>The target's move speed of the current level, set by GameConfig.InitCurData.</summary>
 	public static float moveSpeed;
 
-	/// <summary>The hand rig (HeroContrl on its root) and its Breath, set by the game scene.</summary>
+	/// <summary>The hand rig (HeroContrl on its root) and its Breath, set by the game or guide scene.</summary>
 	public static Transform Hand;
 	public static Breath HandBreath;
 	public static Target CurTarget;
 
-	// Shop sizes; the config tables hold ids 1 to max.
+	// Shop sizes; the shops sell ids 1 to max.
 	public static int HeroMax = 2;
 	public static int ArrowMax = 4;
 	public static int BowMax = 4;

@@ -8,9 +8,9 @@ using UnityEngine;
 public class HeroContrl : MonoBehaviour
 {
 	/// <summary>World units the aim moves for each pixel dragged.</summary>
-	public static float DragScale = 0.002f;
+	const float DragScale = 0.002f;
 	/// <summary>World units the aim drifts sideways for each unit of wind the arrow does not resist.</summary>
-	public static float WindScale = 0.05f;
+	const float WindScale = 0.05f;
 
 	bool ready;
 	bool armed;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The stack of open popups. Back goes to the one pushed last that is still open.
+/// The stack of open popups. Back goes to the one pushed last.
 /// </summary>
 public class LayerOderManager {
 	static LayerOderManager _instance;
@@ -16,7 +16,6 @@ public class LayerOderManager {
 	}
 
 	public void Push(LayerOderInterface layer){
-		layers.Remove(layer);
 		layers.Add(layer);
 	}
 
@@ -25,15 +24,8 @@ public class LayerOderManager {
 	}
 
 	public void Back(){
-		// Popups destroyed without removing themselves are dropped.
-		while(layers.Count > 0){
-			LayerOderInterface top = layers[layers.Count - 1];
-			if(top is UnityEngine.Object && (UnityEngine.Object)top == null){
-				layers.RemoveAt(layers.Count - 1);
-				continue;
-			}
-			top.OnBack();
-			return;
+		if(layers.Count > 0){
+			layers[layers.Count - 1].OnBack();
 		}
 	}
 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the SDK object; QuitCase records when the player asked to quit, so a return to the
-/// foreground after the quit prompt can be told apart.
+/// Sits on the SDK object; QuitCase records when the player asked to quit.
 /// </summary>
 public class TimeManager : MonoBehaviour {
 

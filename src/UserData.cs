@@ -300,12 +300,12 @@ public class UserData {
 		return data;
 	}
 
-	/// <summary>Keeps the best score and star and stamps the time of this round.</summary>
+	/// <summary>Saves the level's score and star and stamps the time of this round.</summary>
 	public void ChangeLevelInfo(int id, int score, int star){
 		LevelData data = GetLevelInfo(id);
 		data.id = id;
-		data.Score = Math.Max(data.Score, score);
-		data.Star = Math.Max(data.Star, star);
+		data.Score = score;
+		data.Star = star;
 		data.lastTime = DateTime.Now.ToString(TimeFormat, CultureInfo.InvariantCulture);
 		save.levels[id.ToString()] = data;
 		Write();

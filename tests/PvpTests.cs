@@ -48,7 +48,6 @@ public class PvpTests
 		Game.Start();
 		GameConfig.GetInstance().pvpConfig = new PvpLevelConfig { id = 2, Fee = 50 };
 		GameConfig.config = Resources.Load("levels/level_1") as LevelInfo;
-		GameConfig.GetInstance().LevelId = 1;
 		GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(1);
 		GameObject lobby = Obj(null, "pvpLobby");
 		PvpMatchPanel m = Obj(Obj(lobby, "page"), "matchPanel").AddComponent<PvpMatchPanel>();
