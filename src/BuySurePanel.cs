@@ -13,7 +13,6 @@ public class BuySurePanel : MonoBehaviour, LayerOderInterface
 	public RectTransform bg;
 	public Text text;
 	public BuyData data;
-	bool done;
 
 	void Start()
 	{
@@ -40,21 +39,17 @@ public class BuySurePanel : MonoBehaviour, LayerOderInterface
 
 	public void OnClickOk()
 	{
-		if (!done && UserData.GetInstance().GetCoin() >= data.price)
+		UserData.GetInstance().AddCoin(-data.price);
+		if (data.BuyType == 1)
 		{
-			done = true;
-			UserData.GetInstance().AddCoin(-data.price);
-			if (data.BuyType == 1)
-			{
-				GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[data.id];
-				MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
-			}
-			else
-			{
-				UserData.GetInstance().AddMiaozhun();
-			}
-			MSGCenter.GetInstance().RunListener("Msg_GameUIRefresh", null);
+			GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[data.id];
+			MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
 		}
+		else
+		{
+			UserData.GetInstance().AddMiaozhun();
+		}
+		MSGCenter.GetInstance().RunListener("Msg_GameUIRefresh", null);
 		OutToAct();
 	}
 

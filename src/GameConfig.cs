@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Per-round state for one level, held as a lazily created singleton. Counters are reset by
-/// InitCurData, so that must run after config and data are set and before any shot.
+/// InitCurData, so that must run after config is set and before any shot; CalResult needs data.
 /// </summary>
 public class GameConfig {
 	static GameConfig _instance;
@@ -127,8 +127,8 @@ public class GameConfig {
 			}
 		}
 
-		// CurData is this round's own copy of the record, so the resets below leave data, the
-		// saved best that CalResult compares against, as it was.
+		// CurData is this round's fresh record, so data, the saved best that CalResult compares
+		// against, stays as it was.
 		CurData = new LevelData();
 
 		CurData.Metal = false;

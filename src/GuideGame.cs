@@ -52,8 +52,7 @@ public class GuideGame :SceneBase
     private void InitGuideData()
     {
         GameConfig.config = Resources.Load("levels/level_1") as LevelInfo;
-        // The level-1 record and round state, as a game level gets them before SceneGame's InitGame.
-        GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(GameConfig.config.levelId);
+        // The level-1 round state, as a game level gets it before SceneGame's InitGame.
         GameConfig.GetInstance().InitCurData();
     	GameConfig.GetInstance().ArrowNum = 3;
 		GameConfig.GetInstance().HitNum = 3;

@@ -17,7 +17,7 @@ public class Jianba : Target
     private bool yidong;
     private GameObject wall;
     /// <summary>
-    /// Placeholder only; Start replaces it with JianbaSpeed × 0.01 (a speed of 50 gives 0.5 units
+    /// Placeholder only; Start replaces it with GameShare.moveSpeed × 0.01 (a speed of 50 gives 0.5 units
     /// per second).
     /// </summary>
     private float speed = 250 * 0.001f;

@@ -371,7 +371,7 @@ public class SceneGame : SceneBase
 
 	public void ReTry(object data)
 	{
-		// Reloads the saved level info before InitCurData rebuilds the per-attempt data from it.
+		// Reloads the saved level info, the best that CalResult compares this round against.
 		GameConfig.GetInstance ().data = UserData.GetInstance ().GetLevelInfo (GameConfig.config.levelId);
 		// reinit data!!!!
 		GameConfig.GetInstance ().InitCurData ();

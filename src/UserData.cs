@@ -376,9 +376,6 @@ public class UserData {
 
 	/// <summary>Claims today's reward times over (2 after a video) and sends Msg_ShowEquip with it.</summary>
 	public void Sign(int times){
-		if(IsSignToday()){
-			return;
-		}
 		int day = GetSignDayIndex();
 		SignConfig1 config = GameData.GetInstance().SignData[day];
 		save.signDay = day;
