@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -62,20 +63,6 @@ public static class Program
 			case "show":
 				Show(output);
 				break;
-			case "open":
-				UnityEngine.Object prefab = Resources.Load(arg);
-				if (prefab == null)
-				{
-					output.WriteLine("no prefab " + arg);
-					break;
-				}
-				GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-				go.transform.SetParent(Engine.SceneRoot.GetComponent<SceneBase>().UIRoot, false);
-				break;
-			case "play":
-				if (!Scenes.Play(int.Parse(arg)))
-					output.WriteLine("level " + arg + " is locked");
-				break;
 			case "quit":
 				return false;
 			default:
@@ -88,7 +75,10 @@ public static class Program
 
 	static bool ClickNamed(string name)
 	{
-		foreach (GameObject root in Engine.Roots())
+		// The one drawn on top: the last root and the last sibling first.
+		List<GameObject> roots = Engine.Roots();
+		roots.Reverse();
+		foreach (GameObject root in roots)
 		{
 			GameObject go = Find(root.transform, name);
 			if (go != null && Engine.Click(go))
@@ -103,7 +93,7 @@ public static class Program
 			return null;
 		if (t.name == name && (t.GetComponent<Button>() != null || t.GetComponent<Toggle>() != null))
 			return t.gameObject;
-		for (int i = 0; i < t.childCount; i++)
+		for (int i = t.childCount - 1; i >= 0; i--)
 		{
 			GameObject found = Find(t.GetChild(i), name);
 			if (found != null)

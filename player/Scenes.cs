@@ -47,6 +47,29 @@ public static class Scenes
 			viewInit.img = Child(view, "img").AddComponent<Image>();
 			Child(view, "Start").AddComponent<Button>().onClick.AddListener(viewInit.OnClickStart);
 		}
+		else if (name == "start")
+		{
+			ViewStart viewStart = Child(ui, "ViewStart").AddComponent<ViewStart>();
+			Child(viewStart.gameObject, "Play").AddComponent<Button>().onClick.AddListener(viewStart.OnClickPlay);
+			Child(viewStart.gameObject, "Shop").AddComponent<Button>().onClick.AddListener(viewStart.OnClickShop);
+			Child(viewStart.gameObject, "Daily").AddComponent<Button>().onClick.AddListener(viewStart.OnClickDaily);
+			Child(viewStart.gameObject, "Settings").AddComponent<Button>().onClick.AddListener(viewStart.OnClickSetting);
+		}
+		else if (name == "map" || name == "supermap")
+		{
+			GameObject view = Child(ui, name == "map" ? "ViewBigMap" : "ViewSuperMap");
+			ViewBigMap map = name == "map" ? view.AddComponent<ViewBigMap>() : view.AddComponent<ViewSuperMap>();
+			map.levelItem = Child(view, "Level");
+			map.levelItem.AddComponent<Text>();
+			map.levelItem.AddComponent<Button>();
+			map.levelItem.SetActive(false);
+			Child(view, "Back").AddComponent<Button>().onClick.AddListener(map.OnClickBack);
+			if (name == "map")
+			{
+				map.superBtn = Child(view, "Super");
+				map.superBtn.AddComponent<Button>().onClick.AddListener(map.OnClickSuper);
+			}
+		}
 		else if (name == "loading")
 		{
 			GameObject panel = Child(ui, "LoadingPanel");
@@ -71,21 +94,5 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent.transform, false);
 		return go;
-	}
-
-	/// <summary>
-	/// What the map's stage panel (not in this code) does: refuses a locked level, else selects level n
-	/// and its saved record and goes to the game view.
-	/// </summary>
-	public static bool Play(int n)
-	{
-		bool super = n > 1000;
-		if (super ? !UserData.GetInstance().IsSuperLevelUnlock(n) : !UserData.GetInstance().IsLevelUnlock(n))
-			return false;
-		GameShare.CurMode = super ? 2 : 1;
-		GameConfig.config = Resources.Load((super ? "superlevels/level_" : "levels/level_") + n) as LevelInfo;
-		GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(n);
-		MSGCenter.GetInstance().RunListener("Msg_GoTo", "game");
-		return true;
 	}
 }

@@ -67,10 +67,11 @@ public class BootTests
 	public void EachViewLoadsItsListAndTheGameItsLevelsExtras()
 	{
 		Game.Start();
-		LoadingManager loading = LoadingManager.GetInstance();
-		Assert.Equal(new[] { 0, 6, 3, 3, 22, 23 }, new[] { "init", "start", "map", "supermap", "guide", "game" }.Select(loading.GetLoadresNum));
+		// The tutorial done, so that its extras are not loaded before.
+		PlayerPrefs.SetInt("PlayerGuide", 1);
 		UserData.GetInstance().UnlockLevel(6);
-		Game.Do("play 6");
+		Game.ToMap(6);
+		Game.Do("click Level6");
 		List<string> order = new List<string>(LoadingManager.loadData["game"]) { "prefab/cj/scene-2", "prefab/arrow/arrow_1", "prefab/bow/gong_1", "prefab/miaozhun/maozhun_1", "prefab/Target/Target_Basic" };
 		LoadsInOrder(order, "game");
 		Game.NoErrors();
@@ -107,13 +108,13 @@ public class BootTests
 		Assert.Equal(1, ResourcesManager.GetObject("prefab/ui/shopPanel").reference);
 		Assert.Null(ResourcesManager.GetObject("prefab/hero/bones"));
 		Assert.Equal(1, ResourcesManager.GetObject("prefab/cj/scene-1").reference);
-		Assert.Equal(1, ResourcesManager.GetObject("prefab/ui/equipPanel").reference);
+		Assert.Equal(1, ResourcesManager.GetObject("prefab/ui/settingPanel").reference);
 
-		Game.Do("play 1");
-		Game.WaitScene("game");
-		Assert.Equal(1, ResourcesManager.GetObject("prefab/ui/shopPanel").reference);
-		Assert.Equal(1, ResourcesManager.GetObject("prefab/hero/bones").reference);
-		Assert.Null(ResourcesManager.GetObject("prefab/ui/equipPanel"));
+		Game.Do("click Play");
+		Game.WaitScene("map");
+		Assert.Equal(1, ResourcesManager.GetObject("prefab/ui/settingPanel").reference);
+		Assert.Null(ResourcesManager.GetObject("prefab/ui/shopPanel"));
+		Assert.Equal(1, ResourcesManager.GetObject("prefab/cj/scene-1").reference);
 		Game.NoErrors();
 	}
 

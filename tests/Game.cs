@@ -65,6 +65,35 @@ public static class Game
 		Engine.RunSeconds(0.2f);
 	}
 
+	/// <summary>
+	/// To a level as a user goes: from the title (skipping the tutorial the first time) to the start view, Play, the
+	/// map (from a level: its result's Map), Super for a super level, then the level's button.
+	/// </summary>
+	public static void ToLevel(int level)
+	{
+		ToMap(level);
+		Do("click Level" + level);
+		WaitScene("game");
+	}
+
+	/// <summary>To the map that holds the level, as ToLevel goes.</summary>
+	public static void ToMap(int level)
+	{
+		if (Engine.ActiveSceneName == "init")
+		{
+			Do("click Start", "wait 3", "click Skip");
+			WaitScene("start");
+		}
+		bool fromStart = Engine.ActiveSceneName == "start";
+		Do(fromStart ? "click Play" : "click Map");
+		WaitScene(fromStart || GameShare.CurMode == 1 ? "map" : "supermap");
+		if (level > 1000 && Engine.ActiveSceneName == "map")
+		{
+			Do("click Super");
+			WaitScene("supermap");
+		}
+	}
+
 	public static void NoErrors()
 	{
 		Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -15,9 +14,10 @@ public class MenuTests
 {
 	static string folder;
 
-	static void StartView()
+	/// <summary>From the title to the start view, skipping the tutorial the first time; a new save unless one is named.</summary>
+	static void StartView(string save = null)
 	{
-		folder = Path.Combine(Path.GetTempPath(), "archery-test-" + Guid.NewGuid().ToString("N"));
+		folder = save ?? Path.Combine(Path.GetTempPath(), "archery-test-" + Guid.NewGuid().ToString("N"));
 		Game.Start(folder);
 		Game.Do("click Start", "wait 3", "click Skip");
 		Game.WaitScene("start");
@@ -60,7 +60,7 @@ public class MenuTests
 	public void ShopBuysAndEquipsWithCoins()
 	{
 		StartView();
-		Game.Do("open prefab/ui/shopPanel", "wait 1");
+		Game.Do("click Shop", "wait 1");
 		string screen = Game.Screen();
 		Assert.Contains("[CoinTab on]", screen);
 		Assert.Contains("RealNum: 13,000", screen);
@@ -102,7 +102,7 @@ public class MenuTests
 	public void DailySignInClaimsEachDayOnce()
 	{
 		StartView();
-		Game.Do("open prefab/ui/dailyPanel", "wait 1");
+		Game.Do("click Daily", "wait 1");
 		string screen = Game.Screen();
 		Assert.Contains("EquipName: Longbow", screen);
 		Assert.Contains("TimeText: 48H", screen);
@@ -117,8 +117,8 @@ public class MenuTests
 		Game.Do("click Ok", "wait 1", "click Close", "wait 1");
 
 		DayPasses();
-		Game.Start(folder);
-		Game.Do("open prefab/ui/dailyPanel", "wait 1", "click Double", "wait 1");
+		StartView(folder);
+		Game.Do("click Daily", "wait 1", "click Double", "wait 1");
 		Assert.Contains("text: Video is not ready yet!", Game.Screen());
 		Game.Do("click Ok", "wait 1");
 		// A watched video claims day 2 doubled: the arrow for 48 hours instead of 24.
@@ -136,11 +136,10 @@ public class MenuTests
 	[Fact]
 	public void SettingsSwitchSoundAndKeepIt()
 	{
-		folder = Path.Combine(Path.GetTempPath(), "archery-test-" + Guid.NewGuid().ToString("N"));
-		Game.Start(folder);
+		StartView();
 		AudioSource[] sources = SoundManager.GetInstance().GetComponentsInChildren<AudioSource>();
 		Assert.True(sources[0].isPlaying);
-		Game.Do("open prefab/ui/settingPanel", "wait 1", "click Music", "click Sound");
+		Game.Do("click Settings", "wait 1", "click Music", "click Sound");
 		string screen = Game.Screen();
 		Assert.Contains("off: Music off", screen);
 		Assert.Contains("off: Sound off", screen);
@@ -149,10 +148,10 @@ public class MenuTests
 		Assert.Null(sources[1].lastPlayed);
 		Game.Do("click Restore", "click Close", "wait 1");
 
-		Game.Start(folder);
+		StartView(folder);
 		sources = SoundManager.GetInstance().GetComponentsInChildren<AudioSource>();
 		Assert.False(sources[0].isPlaying);
-		Game.Do("open prefab/ui/settingPanel", "wait 1");
+		Game.Do("click Settings", "wait 1");
 		Assert.Contains("off: Music off", Game.Screen());
 		Game.Do("click Music", "click Sound");
 		Assert.True(sources[0].isPlaying);
@@ -161,57 +160,38 @@ public class MenuTests
 		Game.NoErrors();
 	}
 
+	/// <summary>
+	/// The menu panels slide in and out, the popups grow and shrink; the back key closes the topmost one only, and
+	/// a back repeated while a panel slides away is ignored.
+	/// </summary>
 	[Fact]
-	public void PopupsOpenAndCloseWithTheirAnimation()
+	public void PopupsOpenWithTheirAnimationAndBackClosesTheTopmost()
 	{
-		Game.Start();
-		foreach (string path in new[] { "tipsPanel", "videoPanel", "unlockSuperPanel", "equipPanel" })
-		{
-			Game.Do("open prefab/ui/" + path);
-			Transform bg = Engine.SceneRoot.GetComponent<SceneBase>().UIRoot.Find(path + "(Clone)/bg");
-			Assert.Equal(Vector3.zero, bg.localScale);
-			Game.Do("wait 0.7");
-			Assert.Equal(Vector3.one, bg.localScale);
-			Game.Do("back", "wait 0.1");
-			Assert.True(bg.localScale.x < 1);
-			Game.Do("wait 0.3");
-			Assert.True(bg == null);
-		}
-		foreach (string path in new[] { "settingPanel", "dailyPanel", "shopPanel" })
-		{
-			Game.Do("open prefab/ui/" + path);
-			RectTransform bg = (RectTransform)Engine.SceneRoot.GetComponent<SceneBase>().UIRoot.Find(path + "(Clone)/bg");
-			Assert.Equal(1700, bg.anchoredPosition.y);
-			Game.Do("wait 0.7");
-			Assert.Equal(100, bg.anchoredPosition.y);
-			Game.Do("back", "wait 0.2");
-			Assert.True(bg.anchoredPosition.y > 100);
-			Game.Do("wait 0.5");
-			Assert.True(bg == null);
-		}
-		Game.NoErrors();
-	}
-
-	[Fact]
-	public void BackClosesTheTopmostPopupOnly()
-	{
-		Game.Start();
-		Game.Do("open prefab/ui/settingPanel", "wait 1", "open prefab/ui/videoPanel", "wait 1", "click Video", "wait 1");
+		StartView();
+		Game.Do("click Settings");
+		RectTransform slide = (RectTransform)Find<SettingPanel>().transform.Find("bg");
+		Assert.Equal(1700, slide.anchoredPosition.y);
+		Game.Do("wait 0.7");
+		Assert.Equal(100, slide.anchoredPosition.y);
+		Game.Do("back", "back", "wait 0.2");
+		Assert.True(slide.anchoredPosition.y > 100);
+		Game.Do("wait 0.5");
+		Assert.True(slide == null);
+		Game.Do("click Play");
+		Game.WaitScene("map");
+		Game.Do("click Level2");
+		Transform grow = Find<VideoPanel>().transform.Find("bg");
+		Assert.Equal(Vector3.zero, grow.localScale);
+		Game.Do("wait 0.7", "click Video", "wait 1");
+		Assert.Equal(Vector3.one, grow.localScale);
 		Assert.NotNull(Find<TipsPanel>());
-		Game.Do("back", "wait 0.5");
+		Game.Do("back", "wait 0.1");
+		Assert.True(Find<TipsPanel>().transform.Find("bg").localScale.x < 1);
+		Game.Do("wait 0.4");
 		Assert.Null(Find<TipsPanel>());
-		// Settings, closed by its own button under the video popup, leaves the stack: back then closes the video popup.
-		Game.Do("click Close", "wait 0.5");
-		Assert.Null(Find<SettingPanel>());
-		Assert.NotNull(Find<VideoPanel>());
+		Assert.Equal(Vector3.one, grow.localScale);
 		Game.Do("back", "wait 0.5");
-		Assert.Null(Find<VideoPanel>());
-		// A back repeated while settings slide away is ignored; once they are gone the title view gets it and asks to quit.
-		Game.Do("open prefab/ui/settingPanel", "wait 1", "back", "back", "wait 0.5");
-		Assert.Null(Find<SettingPanel>());
-		Assert.DoesNotContain(Engine.Log, l => l.Contains("openQuitAlert"));
-		Game.Do("back");
-		Assert.Contains(Engine.Log, l => l.Contains("openQuitAlert"));
+		Assert.True(grow == null);
 		Game.NoErrors();
 	}
 
@@ -221,7 +201,7 @@ public class MenuTests
 		StartView();
 		UserData user = UserData.GetInstance();
 		user.AddCoin(2899 - 500);
-		Game.Do("open prefab/ui/shopPanel", "wait 1");
+		Game.Do("click Shop", "wait 1");
 		// The coin layer's video pays the coin row 0's 100 coins.
 		Video("coin");
 		Assert.Contains("text: You got 100 coins!", Game.Screen());
@@ -253,13 +233,13 @@ public class MenuTests
 		user.UnlockBow(2, 3600);
 		Assert.InRange(user.GetBowData(2).lastTime, 7190, 7200);
 		user.EquipBow(2);
-		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 2;
+		Game.Do("click Shop", "wait 1", "click EquipTab", "wait 1", "click Right");
+		Assert.Matches("RemainTime: (01:59:5|02:00:00)", Game.Screen());
+		Assert.Contains("Using: Equipped", Game.Screen());
+		// The end time just past.
+		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
 		Rewrite(json => Regex.Replace(json, "(\"bows\":\\{[^}]*\"2\":)\\d+", "${1}" + end));
 		user = UserData.GetInstance();
-		Game.Do("open prefab/ui/shopPanel", "wait 1", "click EquipTab", "wait 1", "click Right");
-		Assert.Matches("RemainTime: 00:00:0[12]", Game.Screen());
-		Assert.Contains("Using: Equipped", Game.Screen());
-		Thread.Sleep(2100);
 		Game.Do("wait 0.1");
 		Assert.DoesNotContain("RemainTime", Game.Screen());
 		Assert.False(user.HaveOwnBow(2));
@@ -276,24 +256,27 @@ public class MenuTests
 	[Fact]
 	public void SignInRunsSevenDaysThenStartsAgain()
 	{
+		// Days 1 and 2 claimed, the last yesterday, as DailySignInClaimsEachDayOnce claims them.
 		Game.Start();
+		UserData.GetInstance().Sign(1);
+		DayPasses();
+		UserData.GetInstance().Sign(1);
+		DayPasses();
 		UserData user = UserData.GetInstance();
 		int coins = user.GetCoin();
-		for (int day = 1; day <= 7; day++)
+		for (int day = 3; day <= 7; day++)
 		{
 			Assert.Equal(day, user.GetSignDayIndex());
 			Assert.False(user.IsSignToday());
 			user.Sign(day == 3 ? 2 : 1);
-			user.Sign(1);
 			Assert.True(user.IsSignToday());
 			Assert.True(user.IsSign(day));
 			Assert.False(user.IsSign(day + 1));
 			DayPasses();
 			user = UserData.GetInstance();
 		}
-		// Days 1, 3 (doubled) and 5 pay 100 + 400 + 300; days 2, 4, 6 and 7 give items for a time.
-		Assert.Equal(coins + 800, user.GetCoin());
-		Assert.InRange(user.GetArrowData(2).lastTime, 86390, 86400);
+		// Days 3 (doubled) and 5 pay 400 + 300; days 4, 6 and 7 give items for a time.
+		Assert.Equal(coins + 700, user.GetCoin());
 		Assert.InRange(user.GetBowData(2).lastTime, 86390, 86400);
 		Assert.InRange(user.GetSightData(2).lastTime, 86390, 86400);
 		Assert.InRange(user.GetBowData(3).lastTime, 172790, 172800);

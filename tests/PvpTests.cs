@@ -38,8 +38,7 @@ public class PvpTests
 	static void PlayLevel1()
 	{
 		Game.Start();
-		Game.Do("play 1");
-		Game.WaitScene("game");
+		Game.ToLevel(1);
 	}
 
 	[Fact]

@@ -156,7 +156,8 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 	}
 
-	/// <summary>The Android side: every call logs; int calls answer 0 (no ad ready); "pay" answers unpaid
+	/// <summary>The Android side: every call logs; int calls answer 0 (no ad ready; canPlayVideo 1 while
+	/// Engine.VideoReady); "pay" answers unpaid
 	/// on the next frame through OnPayFailed(id) on the object "sdkmanager", as UnitySendMessage would.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
@@ -180,6 +181,7 @@ namespace UnityEngine
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
 			Debug.Log("Android: " + methodName + "(" + string.Join(", ", args) + ")");
+			if (methodName == "canPlayVideo" && Engine.VideoReady) return (T)(object)1;
 			return default(T);
 		}
 		public void Dispose() { }

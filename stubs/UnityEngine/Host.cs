@@ -22,6 +22,7 @@
 //                                     false if there is none; a listener's exception is logged as an error.
 //   Engine.Roots()                    the live root GameObjects in creation order (children: Transform.childCount/GetChild).
 //   Engine.ActiveSceneName, Engine.SceneRoot, Engine.FrameCount, Engine.QuitRequested (Application.Quit was called).
+//   Engine.VideoReady                 set only by a test's own call: the Android side then has a video ready.
 //   Engine.Log (every Debug line), Engine.Errors (errors and exceptions caught in messages, coroutines, callbacks),
 //   Engine.EchoLog (default true: Debug lines also go to the console), Engine.CheckoutPath (the folder holding
 //   Assets/Resources; found by walking up from AppContext.BaseDirectory, else the working folder).
@@ -43,6 +44,7 @@ namespace UnityEngine
 		public static readonly List<string> Errors = new List<string>();
 		public static bool EchoLog = true;
 		public static bool QuitRequested;
+		public static bool VideoReady;
 		public static int FrameCount { get; private set; }
 		public static string ActiveSceneName { get; private set; } = "";
 		public static GameObject SceneRoot { get; private set; }
@@ -80,7 +82,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); nextFrame.Clear(); deferred.Clear(); overlaps.Clear();
 			Resources.cache.Clear();
 			building = false; pendingScene = pendingAsyncScene = null; pendingOp = null;
-			ActiveSceneName = ""; SceneRoot = null; FrameCount = 0; QuitRequested = false;
+			ActiveSceneName = ""; SceneRoot = null; FrameCount = 0; QuitRequested = VideoReady = false;
 			Log.Clear(); Errors.Clear();
 			Time.timeScale = 1; Time.time = Time.realtimeSinceStartup = 0; scaledTime = 0; Time.deltaTime = Step;
 			Input.Clear();
