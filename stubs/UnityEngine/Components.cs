@@ -34,17 +34,15 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
-		[SerializeField] Vector3 m_Size = Vector3.one;
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
 
 		/// <summary>World box from position, center and size times the lossy scale; rotation is ignored.</summary>
 		internal override bool Bounds(out Vector3 min, out Vector3 max)
 		{
 			Vector3 s = transform.lossyScale;
-			Vector3 c = transform.position + Vector3.Scale(m_Center, s);
-			Vector3 half = Vector3.Scale(m_Size, s) * 0.5f;
+			Vector3 c = transform.position + Vector3.Scale(center, s);
+			Vector3 half = Vector3.Scale(size, s) * 0.5f;
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 			min = c - half;
 			max = c + half;
@@ -54,12 +52,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		[NonSerialized] internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		/// <summary>The state last played, by name (or hash as text when played by hash).</summary>
-		[NonSerialized] internal string state;
-		public void Play(int stateNameHash) { state = stateNameHash.ToString(); }
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
+		public void Play(int stateNameHash) { }
+		public void Play(string stateName, int layer, float normalizedTime) { }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class AudioClip : Object
@@ -70,18 +65,16 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] bool m_Loop;
-		[SerializeField] float m_Volume = 1;
+		public bool loop;
+		public float volume = 1;
 		[NonSerialized] bool playing;
 		[NonSerialized] float playedAt;
 		/// <summary>Stand-in state: the clip last started by Play or PlayOneShot.</summary>
 		[NonSerialized] public AudioClip lastPlayed;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		/// <summary>A looping clip plays until Stop; a clip without a loop lasts its length.</summary>
-		public bool isPlaying { get { return playing && m_Clip != null && (m_Loop || Time.time - playedAt < m_Clip.length); } }
+		public bool isPlaying { get { return playing && m_Clip != null && (loop || Time.time - playedAt < m_Clip.length); } }
 		public void Play() { playing = true; playedAt = Time.time; lastPlayed = m_Clip; }
 		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
@@ -99,8 +92,8 @@ namespace UnityEngine
 
 	public struct CombineInstance
 	{
-		public Mesh mesh { get; set; }
-		public int subMeshIndex { get; set; }
+		public Mesh mesh;
+		public int subMeshIndex;
 	}
 
 	public class Shader : Object
@@ -116,19 +109,17 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader { get; set; }
-		public Color color { get; set; } = Color.white;
+		public Shader shader;
+		public Color color = Color.white;
 	}
 
 	public class Sprite : Object { }
 
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
-		[SerializeField] Material[] m_Materials = new Material[0];
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public Material[] sharedMaterials { get { return m_Materials.ToArray(); } }
-		public Material[] materials { get { return m_Materials.ToArray(); } set { m_Materials = value ?? new Material[0]; } }
+		public bool enabled = true;
+		public Material[] materials = new Material[0];
+		public Material[] sharedMaterials { get { return materials.ToArray(); } }
 	}
 
 	public class MeshRenderer : Renderer { }

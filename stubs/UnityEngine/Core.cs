@@ -140,16 +140,11 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Collect(child.gameObject, inactive, list);
 		}
 
-		/// <summary>The first active object with that name ("a/b" is a path from a root object).</summary>
+		/// <summary>The first active object with that name.</summary>
 		public static GameObject Find(string name)
 		{
-			string[] parts = name.Split(new[] { '/' }, 2);
 			foreach (GameObject go in Engine.objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy || go.name != parts[0]) continue;
-				if (parts.Length == 1) return go;
-				if (go.transform.parent is null) { Transform t = go.transform.Find(parts[1]); if (t != null && t.gameObject.activeInHierarchy) return t.gameObject; }
-			}
+				if (!go.destroyed && go.activeInHierarchy && go.name == name) return go;
 			return null;
 		}
 	}
@@ -219,7 +214,7 @@ namespace UnityEngine
 			wait = routine.Current;
 			waitFrame = Engine.FrameCount;
 			if (wait is WaitForSeconds ws) waitUntil = Time.time + ws.seconds;
-			else if (wait is IEnumerator nested && !(wait is CustomYieldInstruction)) wait = owner.StartCoroutine(nested);
+			else if (wait is IEnumerator nested) wait = owner.StartCoroutine(nested);
 		}
 
 		/// <summary>Over: a routine waiting on this one goes on at once.</summary>
@@ -251,12 +246,9 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame { }
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public class WaitForSecondsRealtime : CustomYieldInstruction

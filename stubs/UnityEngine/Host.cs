@@ -17,7 +17,6 @@
 //   Engine.PointerDown(x, y), Engine.PointerUp(x, y)   queue the screen pointer (pixels, origin bottom left); one event takes
 //                                     effect per frame: GetMouseButtonDown/Up are true for that one frame, GetMouseButton while held.
 //   Engine.Back()                     the Android back key: Input.GetKeyDown(KeyCode.Escape) for one frame.
-//   Engine.ApplicationFocus(bool)     sends OnApplicationFocus to every active behaviour.
 //   Engine.Click(GameObject)          presses the active, interactable Button (onClick) or Toggle (flips isOn) on that object;
 //                                     false if there is none; a listener's exception is logged as an error.
 //   Engine.Roots()                    the live root GameObjects in creation order (children: Transform.childCount/GetChild).
@@ -97,12 +96,6 @@ namespace UnityEngine
 		public static void PointerDown(float x, float y) { Input.queue.Enqueue(new KeyValuePair<bool, Vector3>(true, new Vector3(x, y, 0))); }
 		public static void PointerUp(float x, float y) { Input.queue.Enqueue(new KeyValuePair<bool, Vector3>(false, new Vector3(x, y, 0))); }
 		public static void Back() { Input.backQueued++; }
-
-		public static void ApplicationFocus(bool focus)
-		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (mb.awoken && Live(mb)) Send(mb, "OnApplicationFocus", focus);
-		}
 
 		public static bool Click(GameObject go)
 		{
@@ -377,8 +370,8 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
@@ -421,15 +414,15 @@ namespace UnityEngine
 		public static int height { get { return 1920; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string persistentDataPath { get; internal set; } = "";
 		public static string streamingAssetsPath { get { return Path.Combine(Engine.CheckoutPath, "Assets", "StreamingAssets"); } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
+		public static int targetFrameRate = -1;
+		public static bool runInBackground;
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
 	}
 

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
+	public enum Space { Self = 1 }
 
 	[Serializable]
 	public struct Vector2

@@ -93,23 +93,12 @@ namespace UnityEngine
 			if (parent != null) go.transform.Attach(parent);
 			if (e.TryGetProperty("active", out v)) go.activeSelfField = v.GetBoolean();
 			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
-			if (e.TryGetProperty("layer", out v)) go.layer = v.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(v.GetString()) : v.GetInt32();
 			if (e.TryGetProperty("position", out v)) go.transform.localPosition = (Vector3)Convert(v, typeof(Vector3), null);
-			if (e.TryGetProperty("rotation", out v)) go.transform.localEulerAngles = (Vector3)Convert(v, typeof(Vector3), null);
-			if (e.TryGetProperty("scale", out v)) go.transform.localScale = (Vector3)Convert(v, typeof(Vector3), null);
 			if (e.TryGetProperty("components", out v))
 				foreach (JsonElement c in v.EnumerateArray())
 				{
 					Type t = FindType(c.GetProperty("type").GetString());
-					Component comp;
-					if (t == typeof(RectTransform) && !(go.transform is RectTransform))
-					{
-						RectTransform rt = new RectTransform { localPosition = go.transform.localPosition, localRotation = go.transform.localRotation, localScale = go.transform.localScale };
-						rt.Attach(parent);
-						go.transform.Attach(null);
-						go.ReplaceTransform(rt);
-					}
-					comp = typeof(Transform).IsAssignableFrom(t) ? go.transform : go.AttachNew(t);
+					Component comp = typeof(Transform).IsAssignableFrom(t) ? go.transform : go.AttachNew(t);
 					pending.Add(new KeyValuePair<Component, JsonElement>(comp, c));
 				}
 			if (e.TryGetProperty("children", out v))
@@ -155,16 +144,11 @@ namespace UnityEngine
 			if (v.ValueKind == JsonValueKind.Null) return null;
 			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
 			if (t == typeof(bool)) return v.GetBoolean();
-			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
 			if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(v.GetDouble(), t);
-			if (t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color) || t == typeof(Quaternion))
+			if (t == typeof(Vector3))
 			{
 				float[] n = v.EnumerateArray().Select(x => (float)x.GetDouble()).ToArray();
-				float Get(int i, float d) { return i < n.Length ? n[i] : d; }
-				if (t == typeof(Vector2)) return new Vector2(Get(0, 0), Get(1, 0));
-				if (t == typeof(Color)) return new Color(Get(0, 0), Get(1, 0), Get(2, 0), Get(3, 1));
-				Vector3 v3 = new Vector3(Get(0, 0), Get(1, 0), Get(2, 0));
-				return t == typeof(Vector3) ? (object)v3 : Quaternion.Euler(v3);
+				return new Vector3(n[0], n[1], n[2]);
 			}
 			if (t.IsArray)
 			{
@@ -172,12 +156,6 @@ namespace UnityEngine
 				Array a = Array.CreateInstance(t.GetElementType(), items.Length);
 				for (int i = 0; i < items.Length; i++) a.SetValue(Convert(items[i], t.GetElementType(), root), i);
 				return a;
-			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				IList list = (IList)Activator.CreateInstance(t);
-				foreach (JsonElement x in v.EnumerateArray()) list.Add(Convert(x, t.GetGenericArguments()[0], root));
-				return list;
 			}
 			if (typeof(Events.UnityEventBase).IsAssignableFrom(t))
 			{
@@ -200,12 +178,6 @@ namespace UnityEngine
 				Object asset = (Object)Activator.CreateInstance(t, true);
 				asset.name = v.GetString();
 				return asset;
-			}
-			if (v.ValueKind == JsonValueKind.Object && t.IsDefined(typeof(SerializableAttribute), false))
-			{
-				object o = Activator.CreateInstance(t, true);
-				foreach (JsonProperty p in v.EnumerateObject()) SetMember(o, p.Name, p.Value, root);
-				return o;
 			}
 			throw new InvalidDataException("Cannot read a " + t.Name + " from " + v.GetRawText());
 		}

@@ -84,9 +84,8 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		[SerializeField] Sprite m_Sprite;
-		[SerializeField] float m_FillAmount = 1;
+		public float fillAmount = 1;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 
 	public class Selectable : UIBehaviour
@@ -118,14 +117,13 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		[SerializeField] bool m_IsOn;
-		[SerializeField] ToggleGroup m_Group;
+		public ToggleGroup group;
 		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
 		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
-		public ToggleGroup group { get { return m_Group; } set { m_Group = value; } }
-		internal bool InGroup(ToggleGroup g) { return ReferenceEquals(m_Group, g) && enabled && gameObject.activeInHierarchy; }
+		internal bool InGroup(ToggleGroup g) { return ReferenceEquals(group, g) && enabled && gameObject.activeInHierarchy; }
 
 		/// <summary>A change raises onValueChanged (not on a prefab template). In an active group, turning on turns the
-		/// others off, and the last one on stays on unless the group allows switching off, as Unity does.</summary>
+		/// others off, and the last one on stays on, as Unity does.</summary>
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -134,11 +132,11 @@ namespace UnityEngine.UI
 				if (m_IsOn == value) return;
 				m_IsOn = value;
 				if (gameObject.template) return;
-				if (m_Group != null && m_Group.enabled && m_Group.gameObject.activeInHierarchy && InGroup(m_Group)
-					&& (m_IsOn || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+				if (group != null && group.enabled && group.gameObject.activeInHierarchy && InGroup(group)
+					&& (m_IsOn || !group.AnyTogglesOn()))
 				{
 					m_IsOn = true;
-					m_Group.NotifyToggleOn(this);
+					group.NotifyToggleOn(this);
 				}
 				m_OnValueChanged.Invoke(m_IsOn);
 			}
@@ -147,8 +145,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		[SerializeField] bool m_AllowSwitchOff;
-		public bool allowSwitchOff { get { return m_AllowSwitchOff; } }
 		IEnumerable<Toggle> Toggles()
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
@@ -164,8 +160,7 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : UIBehaviour
 	{
-		[SerializeField] float m_MatchWidthOrHeight;
-		public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
+		public float matchWidthOrHeight;
 	}
 }
 
