@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// The level HUD on prefab/ui/gamePanel: the start and finish labels, arrows left, score, the three
-/// tasks, the wind and the level tip. A watched "revive" video opens the earn panel.
+/// tasks, the wind, the level tip and the Pause button. A watched "revive" video opens the earn panel.
 /// </summary>
 public class ViewGame : MonoBehaviour
 {
@@ -113,6 +113,11 @@ public class ViewGame : MonoBehaviour
 		// TipsManager sends the next tip 3.5 s later at the earliest.
 		yield return new WaitForSeconds(3f);
 		tip.SetActive(false);
+	}
+
+	public void OnClickPause()
+	{
+		ManagerScene.CurScene.GetComponent<SceneGame>().InitPauseView();
 	}
 
 	public void OnVideoSuccess(object data)

@@ -31,7 +31,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void LevelOneIsWonByShootingTheCentre()
+	public void LevelOneIsWonByShootingTheCentreAndRetryPlaysItAgain()
 	{
 		Game.Start();
 		Assert.Contains("level 2 is locked", Game.Do("play 2"));
@@ -63,6 +63,35 @@ public class LevelTests
 		Assert.Equal(3, record.Star);
 		Assert.Equal(500 + 220, UserData.GetInstance().GetCoin());
 		Assert.True(UserData.GetInstance().IsLevelUnlock(2));
+		Game.Do("wait 1");
+		Assert.Contains("star: 3", Game.Screen());
+		Assert.Contains("coin: 220", Game.Screen());
+		// Retry replays the round: the intro, the tap, fresh arrows and tasks.
+		Game.Do("click Retry", "wait 1");
+		Assert.False(Opened("winPanel"));
+		Assert.Contains("arrowNum: 5", Game.Screen());
+		Assert.DoesNotContain("done: Done", Game.Screen());
+		Game.Do("wait 4", "tap", "wait 1");
+		Shoot();
+		Assert.Contains("score: 11", Game.Screen());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ThePauseStopsTheRoundUntilResume()
+	{
+		Game.Start();
+		Play(1);
+		Game.Do("click Pause", "wait 1");
+		Assert.Equal(0, Time.timeScale);
+		// The arrow shot now stays in the air.
+		Shoot();
+		Assert.Contains("arrowNum: 4", Game.Screen());
+		Assert.Contains("score: 0", Game.Screen());
+		Game.Do("click Resume", "wait 7");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Opened("pausePanel"));
+		Assert.Contains("score: 11", Game.Screen());
 		Game.NoErrors();
 	}
 
@@ -87,6 +116,10 @@ public class LevelTests
 		Assert.True(Opened("losePanel"));
 		Assert.False(Opened("winPanel"));
 		Assert.Equal(-1, UserData.GetInstance().GetLevelInfo(1).id);
+		Game.Do("wait 1");
+		Assert.Contains("bg: Level failed", Game.Screen());
+		Game.Do("click Map");
+		Game.WaitScene("map");
 		Game.NoErrors();
 	}
 
@@ -134,9 +167,15 @@ public class LevelTests
 		GameConfig.GetInstance().ArrowNum = 0;
 		GameConfig.GetInstance().CurData.OneComplete = true;
 		MSGCenter.GetInstance().RunListener("Msg_Ready", null);
-		// The first win from level 5 on asks for a rating instead.
+		// The first win from level 5 on asks for a rating first; Later then shows and counts the win.
 		Assert.True(Opened("ratePanel"));
 		Assert.False(Opened("winPanel"));
+		Game.Do("wait 1", "click Later", "wait 1");
+		Assert.True(Opened("winPanel"));
+		// Task one alone: one star, 200 + 6 * 5 coins.
+		Assert.Equal(1, UserData.GetInstance().GetLevelInfo(6).Star);
+		Assert.Equal(500 + 230, UserData.GetInstance().GetCoin());
+		Assert.Equal(0, PlayerPrefs.GetInt("rate", 0));
 		PlayerPrefs.SetInt("rate", 1);
 		Play(30);
 		GameConfig.GetInstance().ArrowNum = 0;
