@@ -1,64 +1,19 @@
-using UnityEngine;
-using System.Collections;
-using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>
-/// The win panel (prefab ui/winPanel and winPanel1): the round's stars, score and coins, as
-/// CalResult or CalResultSp has just set them; Retry replays the round, Map goes back to the map.
+/// The win panel (prefab ui/winPanel and winPanel1): the lose panel's Retry and Map, with the
+/// round's stars, score and coins, as CalResult or CalResultSp has just set them before it opens.
 /// </summary>
-public class WinPanel : MonoBehaviour, LayerOderInterface
+public class WinPanel : LosePanel
 {
-	public RectTransform bg;
 	public Text star;
 	public Text score;
 	public Text coin;
 
-	void Start()
+	void Awake()
 	{
 		star.text = GameConfig.GetInstance().CurData.Star.ToString();
 		score.text = GameConfig.GetInstance().CurData.Score.ToString();
 		coin.text = GameConfig.GetInstance().Coin.ToString();
-		bg.anchoredPosition += new Vector2(0, 1700);
-		StartCoroutine(IntoAct());
-		LayerOderManager.GetInstance().Push(this);
-	}
-
-	void OnDestroy()
-	{
-		LayerOderManager.GetInstance().Remove(this);
-	}
-
-	public void OnBack()
-	{
-		OnClickMap();
-	}
-
-	public void OnClickRetry()
-	{
-		OutToAct("Msg_Retry", null);
-	}
-
-	public void OnClickMap()
-	{
-		OutToAct("Msg_GoTo", GameShare.CurMode == 1 ? "map" : "supermap");
-	}
-
-	public IEnumerator IntoAct()
-	{
-		yield return new WaitForSeconds(0.3f);
-		bg.DOAnchorPos(new Vector2(0, 100), 0.3f).SetEase(Ease.OutBack);
-	}
-
-	public void OutToAct(string msg, object data)
-	{
-		Sequence sq = DOTween.Sequence();
-		sq.Append(bg.DOAnchorPos(new Vector2(0, 1800), 0.3f).SetEase(Ease.OutSine));
-		sq.AppendCallback(() => {
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener(msg, data);
-			Destroy(gameObject);
-		});
-		sq.SetAutoKill(true);
-		sq.Play();
 	}
 }
