@@ -11,12 +11,11 @@ public class PausePanel : MonoBehaviour, LayerOderInterface
 {
 	public RectTransform bg;
 
-	// Set when a button closes the panel, so an entrance still under way does not stop the round.
-	bool closing;
-
 	void Start()
 	{
 		SDKManager.ShowFullScreenAdPause();
+		// The round stops at once; the panel's entrance runs on real time.
+		Time.timeScale = 0;
 		bg.anchoredPosition += new Vector2(0, 1700);
 		StartCoroutine(IntoAct());
 		LayerOderManager.GetInstance().Push(this);
@@ -49,16 +48,12 @@ public class PausePanel : MonoBehaviour, LayerOderInterface
 
 	public IEnumerator IntoAct()
 	{
-		yield return new WaitForSeconds(0.3f);
-		yield return bg.DOAnchorPos(new Vector2(0, 100), 0.3f).SetEase(Ease.OutBack).WaitForCompletion();
-		// The round stops once the panel is in, since the tweens and waits run on scaled time.
-		if (!closing)
-			Time.timeScale = 0;
+		yield return new WaitForSecondsRealtime(0.3f);
+		bg.DOAnchorPos(new Vector2(0, 100), 0.3f).SetEase(Ease.OutBack).SetUpdate(true);
 	}
 
 	public void OutToAct(string msg, object data)
 	{
-		closing = true;
 		Time.timeScale = 1;
 		Sequence sq = DOTween.Sequence();
 		sq.Append(bg.DOAnchorPos(new Vector2(0, 1800), 0.3f).SetEase(Ease.OutSine));

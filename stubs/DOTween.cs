@@ -61,7 +61,8 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>The hidden object that advances the playing tweens by the scaled frame time.</summary>
+	/// <summary>The hidden object that advances the playing tweens by the scaled frame time (by the frame
+	/// time itself where SetUpdate(true) asks for it).</summary>
 	public class DOTweenComponent : MonoBehaviour
 	{
 		void Update()
@@ -70,7 +71,7 @@ namespace DG.Tweening
 			float dt = Time.deltaTime;
 			foreach (Tween t in DOTween.playing.ToArray())
 			{
-				if (t.active) t.Advance(dt);
+				if (t.active) t.Advance(t.independentUpdate ? Engine.Step : dt);
 			}
 			DOTween.playing.RemoveAll(t => !t.active);
 		}
@@ -81,6 +82,7 @@ namespace DG.Tweening
 		internal float duration;
 		internal int loops = 1;
 		internal bool autoKill = true;
+		internal bool independentUpdate;
 		internal bool active = true;
 		internal bool complete;
 		internal TweenCallback onComplete;
@@ -260,6 +262,13 @@ namespace DG.Tweening
 		public static T SetLoops<T>(this T t, int loops) where T : Tween
 		{
 			t.loops = loops;
+			return t;
+		}
+
+		/// <summary>True: the tween runs whatever Time.timeScale is.</summary>
+		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
+		{
+			t.independentUpdate = isIndependentUpdate;
 			return t;
 		}
 

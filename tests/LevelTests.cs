@@ -79,10 +79,9 @@ public class LevelTests
 	{
 		Game.Start();
 		Play(1);
-		Game.Do("click Pause", "wait 1");
+		// Paused with an arrow in the air: it stays there.
+		Game.Do("down 540 960", "up 540 960", "wait 0.2", "click Pause", "wait 7");
 		Assert.Equal(0, Time.timeScale);
-		// The arrow shot now stays in the air.
-		Shoot();
 		Assert.Contains("arrowNum: 4", Game.Screen());
 		Assert.Contains("score: 0", Game.Screen());
 		Game.Do("click Resume", "wait 7");
