@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The archer's hand, on the root of prefab/hero/bones. After Ready a press starts the draw and
 /// the release shoots: the aim starts on the target centre, the drag moves it and the wind pushes
-/// it sideways.
+/// it sideways. While the round is paused (timeScale 0) the hand takes no press and no release.
 /// </summary>
 public class HeroContrl : MonoBehaviour
 {
@@ -39,7 +39,7 @@ public class HeroContrl : MonoBehaviour
 
 	void Update()
 	{
-		if (!ready || GameConfig.GetInstance().JianBaCenter == null)
+		if (!ready || Time.timeScale == 0 || GameConfig.GetInstance().JianBaCenter == null)
 			return;
 		if (!armed)
 		{

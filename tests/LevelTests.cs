@@ -79,9 +79,13 @@ public class LevelTests
 	{
 		Game.Start();
 		Play(1);
-		// Paused with an arrow in the air: it stays there.
-		Game.Do("down 540 960", "up 540 960", "wait 0.2", "click Pause", "wait 7");
+		// Paused, a tap neither draws nor shoots.
+		Game.Do("click Pause", "wait 1", "down 540 960", "wait 1", "up 540 960", "wait 7");
 		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("arrowNum: 5", Game.Screen());
+		Assert.Contains("score: 0", Game.Screen());
+		// After Resume a shot leaves; paused with that arrow in the air, it stays there.
+		Game.Do("click Resume", "wait 1", "down 540 960", "up 540 960", "wait 0.2", "click Pause", "wait 7");
 		Assert.Contains("arrowNum: 4", Game.Screen());
 		Assert.Contains("score: 0", Game.Screen());
 		Game.Do("click Resume", "wait 7");
