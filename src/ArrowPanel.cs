@@ -39,7 +39,7 @@ public class ArrowPanel : MonoBehaviour {
     }
 	
 	IEnumerator LoadBows() {
-        for (int i = 0; i < limite; ++i) {
+        for (int i = bows.Count; i < limite; ++i) {
             string path = "prefab/arrow/" + "jian_" + (i + 1);
             req = Resources.LoadAsync<Object>(path);
             yield return req;
@@ -103,7 +103,7 @@ public class ArrowPanel : MonoBehaviour {
     }
 
     public void RefreshBow() {
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             if (i + 1 == index) {
                 bows[i].SetActive(true);
             }
@@ -143,7 +143,7 @@ public class ArrowPanel : MonoBehaviour {
     public void Clear() {
         if(bows.Count == 0)
             return;
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             Destroy(bows[i]);
         }
         bows.Clear();
@@ -151,7 +151,7 @@ public class ArrowPanel : MonoBehaviour {
     public void HideBows() {
         if (bows.Count == 0)
             return;
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             if (bows[i])
                 bows[i].SetActive(false);
         }
@@ -164,6 +164,9 @@ public class ArrowPanel : MonoBehaviour {
     public void OnEnable() {
         if (bows != null && bows.Count != 0)
             RefreshBow();
+        // A deactivation stops LoadBows; it goes on from the models already loaded.
+        if (req != null && bows.Count < limite)
+            StartCoroutine(LoadBows());
     }
 
     public void OnEquipClick() {

@@ -42,7 +42,7 @@ public class BowPanel : MonoBehaviour {
     }
 	
 	IEnumerator LoadBows() {
-        for (int i = 0; i < limite; ++i) {
+        for (int i = bows.Count; i < limite; ++i) {
             string path = "prefab/bow/" + "gong_" + (i + 1);
             req = Resources.LoadAsync<Object>(path);
             yield return req;
@@ -117,7 +117,7 @@ public class BowPanel : MonoBehaviour {
     }
 
     public void RefreshBow() {
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             if (i + 1 == index) {
                 bows[i].SetActive(true);
             }
@@ -157,7 +157,7 @@ public class BowPanel : MonoBehaviour {
     public void Clear() {
         if (bows.Count == 0)
             return;
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             Destroy(bows[i]);
         }
         bows.Clear();
@@ -165,7 +165,7 @@ public class BowPanel : MonoBehaviour {
     public void HideBows() {
         if (bows.Count == 0)
             return;
-        for (int i = 0; i < limite; ++i) {
+        for (int i = 0; i < bows.Count; ++i) {
             if(bows[i])
                 bows[i].SetActive(false);
         }
@@ -178,6 +178,9 @@ public class BowPanel : MonoBehaviour {
     public void OnEnable() {
         if (bows != null && bows.Count != 0)
             RefreshBow();
+        // A deactivation stops LoadBows; it goes on from the models already loaded.
+        if (req != null && bows.Count < limite)
+            StartCoroutine(LoadBows());
     }
 
     public void OnEquipClick() {

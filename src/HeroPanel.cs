@@ -44,8 +44,8 @@ public class HeroPanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The buttons stay disabled until all models are loaded, because RefreshBow indexes bows
-        // up to limite.
+        // The buttons stay disabled until all models are loaded, because Left and Right step
+        // through all limite of them.
         canvas.interactable = false;
         StartCoroutine(LoadBows());
     }
@@ -56,7 +56,7 @@ public class HeroPanel : MonoBehaviour
     /// </summary>
     IEnumerator LoadBows()
     {
-        for (int i = 0; i < limite; i++)
+        for (int i = bows.Count; i < limite; i++)
         {
             string s = "prefab/hero/hero_" + (i + 1);
             req = Resources.LoadAsync(s);
@@ -122,7 +122,7 @@ public class HeroPanel : MonoBehaviour
 
     public void RefreshBow()
     {
-        for (int i = 0; i < limite; i++)
+        for (int i = 0; i < bows.Count; i++)
         {
             if ((i + 1) == index)
             {
@@ -172,7 +172,7 @@ public class HeroPanel : MonoBehaviour
     {
         if (bows.Count == 0) return;
 
-        for(int i = 0; i < limite; i++)
+        for(int i = 0; i < bows.Count; i++)
         {
             Destroy(bows[i]);
         }
@@ -183,7 +183,7 @@ public class HeroPanel : MonoBehaviour
     {
         if (bows.Count == 0) return;
 
-        for (int i = 0; i < limite; i++)
+        for (int i = 0; i < bows.Count; i++)
         {
             if (bows[i])
             {
@@ -207,6 +207,11 @@ public class HeroPanel : MonoBehaviour
         if (bows != null && bows.Count != 0)
         {
             RefreshBow();
+        }
+        // A deactivation stops LoadBows; it goes on from the models already loaded.
+        if (req != null && bows.Count < limite)
+        {
+            StartCoroutine(LoadBows());
         }
     }
 

@@ -47,15 +47,15 @@ public class SightPanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The buttons stay disabled until all scope models are loaded, because RefreshBow indexes
-        // bows up to limite.
+        // The buttons stay disabled until all scope models are loaded, because Left and Right
+        // step through all limite of them.
         canvas.interactable = false;
         StartCoroutine(LoadBows());
     }
 
     IEnumerator LoadBows()
     {
-        for (int i = 0; i < limite; i++)
+        for (int i = bows.Count; i < limite; i++)
         {
             string s = "prefab/miaozhun/maozhun_" + (i + 1);
             req = Resources.LoadAsync(s);
@@ -108,7 +108,7 @@ public class SightPanel : MonoBehaviour
 
     public void Init()
     {
-        // Does nothing until LoadBows has filled bows; LoadBows calls Init again once loading is
+        // Does nothing until LoadBows has loaded a model; LoadBows calls Init again once loading is
         // done.
         if (bows.Count == 0) return;
         RefreshBow();
@@ -145,7 +145,7 @@ public class SightPanel : MonoBehaviour
 
     public void RefreshBow()
     {
-        for (int i = 0; i < limite; i++)
+        for (int i = 0; i < bows.Count; i++)
         {
             if ((i + 1) == index)
             {
@@ -196,7 +196,7 @@ public class SightPanel : MonoBehaviour
     {
         if (bows.Count == 0) return;
 
-        for (int i = 0; i < limite; i++)
+        for (int i = 0; i < bows.Count; i++)
         {
             Destroy(bows[i]);
         }
@@ -207,7 +207,7 @@ public class SightPanel : MonoBehaviour
     {
         if (bows.Count == 0) return;
 
-        for (int i = 0; i < limite; i++)
+        for (int i = 0; i < bows.Count; i++)
         {
             if (bows[i])
             {
@@ -231,6 +231,11 @@ public class SightPanel : MonoBehaviour
         if (bows != null && bows.Count != 0)
         {
             RefreshBow();
+        }
+        // A deactivation stops LoadBows; it goes on from the models already loaded.
+        if (req != null && bows.Count < limite)
+        {
+            StartCoroutine(LoadBows());
         }
     }
 

@@ -205,7 +205,8 @@ public class MenuTests
 		// The coin layer's video pays the coin row 0's 100 coins.
 		Video("coin");
 		Assert.Contains("text: You got 100 coins!", Game.Screen());
-		Game.Do("click Ok", "click EquipTab", "click HeroTab", "wait 1", "click Right", "click Buy");
+		// A tab left while its models load goes on loading when it is shown again.
+		Game.Do("click Ok", "click EquipTab", "click HeroTab", "click SightTab", "click HeroTab", "wait 1", "click Right", "click Buy");
 		Assert.Contains("[CoinTab on]", Game.Screen());
 		Assert.False(user.HavaOwnHero(2));
 		Assert.Equal(2999, user.GetCoin());
