@@ -12,6 +12,8 @@ public class RevivePanel : MonoBehaviour , LayerOderInterface
 
 	public RectTransform bg;
 
+	// Set once Video or No starts the slide-out, so a second press or the back key does nothing.
+	bool act;
 
 
 
@@ -49,6 +51,9 @@ public class RevivePanel : MonoBehaviour , LayerOderInterface
 
 	public void OnClickVideo()
 	{
+		if(act)
+			return;
+		act=true;
 		// Slides out and destroys itself before the video plays; the revive outcome is handled
 		// elsewhere.
 		OutToAct();
@@ -60,6 +65,9 @@ public class RevivePanel : MonoBehaviour , LayerOderInterface
 
 	public void OnClickNo()
 	{
+		if(act)
+			return;
+		act=true;
 		OutToActLose();
 	
 

@@ -7,6 +7,8 @@ using UnityEngine.UI;
 public class earnPanel : MonoBehaviour , LayerOderInterface
 {
 	public RectTransform bg;
+	// Set by the first OK or back, so the reward is granted once.
+	bool act;
 
 
 
@@ -43,6 +45,9 @@ public class earnPanel : MonoBehaviour , LayerOderInterface
 
 	public void OnClickOK()
 	{
+		if(act)
+			return;
+		act=true;
 		// Granted immediately; the continue message waits until the shrink animation ends.
 		GameConfig.GetInstance().AddArrow(3);
 		GameConfig.GetInstance().AddHit(3);

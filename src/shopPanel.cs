@@ -31,6 +31,8 @@ public class shopPanel : MonoBehaviour, LayerOderInterface
 	public RectTransform bg;
 
 	public ShopCamera shopCam;
+	// Set by the first Back, so the window slides out and is destroyed once.
+	bool act;
 
 	public void Awake()
 	{
@@ -221,6 +223,9 @@ public class shopPanel : MonoBehaviour, LayerOderInterface
 
 	public void OnClickBack()
 	{
+		if (act)
+			return;
+		act = true;
 		OutToAct();
 	}
 

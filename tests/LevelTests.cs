@@ -122,8 +122,10 @@ public class LevelTests
 		for (int i = 0; i < 3; i++)
 			Shoot(0, 400);
 		Assert.False(Opened("losePanel"));
+		// No and the back key at once: one lose panel.
+		Engine.Back();
 		Game.Do("click No", "wait 1");
-		Assert.True(Opened("losePanel"));
+		Assert.Single(Engine.SceneRoot.GetComponentsInChildren<LosePanel>());
 		Assert.False(Opened("winPanel"));
 		Assert.Equal(-1, UserData.GetInstance().GetLevelInfo(3).id);
 		Game.Do("wait 1");
