@@ -23,6 +23,8 @@ public class Arrow : MonoBehaviour {
 
     private bool shoot;
     private bool stay;
+    // Set once the target has scored this arrow; a 0-ring touch flies on but scores no more.
+    private bool scored;
 
     private int result;
 
@@ -319,11 +321,12 @@ public class Arrow : MonoBehaviour {
 
     public void OnTriggerEnter(Collider other)
     {
-        // Both branches test shoot and !stay, so a single arrow scores only once even if it
-        // touches several colliders.
-        if (other.tag.CompareTo("jianba") == 0 && shoot && !stay)
+        // Both branches test shoot and !stay, and the target's also scored, so a single arrow
+        // scores only once even if it touches several colliders.
+        if (other.tag.CompareTo("jianba") == 0 && shoot && !stay && !scored)
         {
             int score = CalResult();
+            scored = true;
 
             if (GameConfig.GetInstance().GameMode == 1)
             {
@@ -364,7 +367,7 @@ public class Arrow : MonoBehaviour {
             }
             // A gift is worth 5 when its score matches the current ColorSwitch color, and 2
             // otherwise. It is multiplied by 10 when there is no saved record or the last record
-            // is from another day of the year, so 2 becomes 20.
+            // is from another day, so 2 becomes 20.
             int score = 2;
             if (gift.score == 3)
             {
@@ -397,7 +400,7 @@ public class Arrow : MonoBehaviour {
             }
             else
             {
-                if (UserData.GetTime(GameConfig.GetInstance().data.lastTime).DayOfYear != System.DateTime.Now.DayOfYear)
+                if (UserData.GetTime(GameConfig.GetInstance().data.lastTime).Date != System.DateTime.Now.Date)
                 {
                     score *= 10;
                 }

@@ -359,8 +359,9 @@ public class GameConfig {
 		// Arrows left over are worth 10 points each. For example, 45 points with 2 arrows left
 		// gives 65.
 		CurData.Score = TotalBull + ArrowNum * 10;
-		// Star starts at 0 from InitCurData. Task one gives the first star, tasks two and three
-		// one each, for at most 3.
+		// Star is counted from 0, also after CanShoot's quick unlock set it. Task one gives the
+		// first star, tasks two and three one each, for at most 3.
+		CurData.Star = 0;
 		if(CurData.OneComplete){
 			CurData.Star ++;
 			if(CurData.TwoComplete){
@@ -453,6 +454,7 @@ public class GameConfig {
 		}
 		
 		CurData.Score = TotalBull + ArrowNum * 10;
+		CurData.Star = 0;
 		if(CurData.OneComplete){
 			CurData.Star ++;
 			if(CurData.TwoComplete){

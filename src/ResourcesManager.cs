@@ -44,14 +44,18 @@ public class ResourcesManager {
 	}
 	//异步加载资源
 	public static IEnumerator LoadAsync(string res){
-		// While two loads of the same uncached path overlap, both start a request and the second
-		// Add throws on the duplicate key.
+		// While two loads of the same uncached path overlap, both start a request; the one that
+		// ends second retains the entry the first added.
 		if (!loadedRes.ContainsKey(res)) {
 			ResourceRequest req = Resources.LoadAsync (res);
             while(!req.isDone)
             {
                 yield return null;
             }
+			if (loadedRes.ContainsKey(res)) {
+				loadedRes [res].Retain ();
+				yield break;
+			}
 			ResReference refer = new ResReference (res);
 			refer.res = req.asset;
 			refer.Retain ();

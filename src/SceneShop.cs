@@ -12,7 +12,7 @@ public class SceneShop : SceneBase
         BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
     }

@@ -169,6 +169,8 @@ public class shopPanel : MonoBehaviour, LayerOderInterface
 	{
 		tabIndex = (int)data;
 		InitTab();
+		// Its toggle turns on too, so the one that was on can be pressed again.
+		(tabIndex == 1 ? BowTab : tabIndex == 2 ? ArrowTab : tabIndex == 3 ? SightTab : HeroTab).isOn = true;
 	}
 
 	public void OnBowTabChange(bool isOn)
