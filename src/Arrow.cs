@@ -492,6 +492,10 @@ public class Arrow : MonoBehaviour {
     /// the shooting spot. On the local player's turn in two-player mode it faces -40 degrees and
     /// uses the player-1 hand.
     /// </summary>
+    /// <summary>
+    /// Brings the camera back after a hit and then sends Msg_Ready. The sequence has the camera as
+    /// its target, so a retry that kills the camera's tweens ends it.
+    /// </summary>
     IEnumerator StopAndMove()
     {
 
@@ -526,7 +530,7 @@ public class Arrow : MonoBehaviour {
         {
             MSGCenter.GetInstance().RunListener("Msg_Ready", null);
         });
-        seq.SetAutoKill(true).Play();
+        seq.SetTarget(followCamera).SetAutoKill(true).Play();
     }
     /// <summary>
     /// This works like StopAndMove, but with a wider, higher view of the gift and no
@@ -558,7 +562,7 @@ public class Arrow : MonoBehaviour {
         {
             MSGCenter.GetInstance().RunListener("Msg_Ready", null);
         });
-        seq.SetAutoKill(true).Play();
+        seq.SetTarget(followCamera).SetAutoKill(true).Play();
     }
     public void GetHitPos(object data)
     {

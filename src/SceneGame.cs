@@ -381,6 +381,9 @@ public class SceneGame : SceneBase
 		MSGCenter.GetInstance ().RunListener ("Msg_GameUIRefresh", null);
 		MSGCenter.GetInstance ().RunListener ("Msg_GiftBoxRefresh", null);
 		GameShare.Hand.GetComponent<HeroContrl> ().UnReady ();
+		// The camera's return from the last shot stops, so it sends no Msg_Ready into this round.
+		ShootCamera.DOKill ();
+		ShootCamera.GetComponent<FollowTarget> ().StopAllCoroutines ();
 		ResetCameraPos ();
 		// Clearing both flags makes the next tap wait for the intro that RetryUI restarts.
 		ruchang = false;

@@ -86,6 +86,7 @@ namespace DG.Tweening
 		internal bool active = true;
 		internal bool complete;
 		internal TweenCallback onComplete;
+		internal object target;
 		float position;
 		int loopsDone;
 
@@ -134,7 +135,6 @@ namespace DG.Tweening
 	public class Tweener : Tween
 	{
 		internal Ease ease = Ease.OutQuad;
-		readonly UnityEngine.Object target;
 		readonly System.Func<System.Action<float>> setup;
 		System.Action<float> apply;
 
@@ -147,7 +147,7 @@ namespace DG.Tweening
 
 		internal override bool Goto(float p)
 		{
-			if (target == null) return false;
+			if ((UnityEngine.Object)target == null) return false;
 			if (apply == null) apply = setup();
 			apply(DOTween.Evaluate(ease, duration > 0f ? p / duration : 1f));
 			return true;
@@ -272,6 +272,13 @@ namespace DG.Tweening
 			return t;
 		}
 
+		/// <summary>The object DOKill finds the tween by; a tween of a transform has it already.</summary>
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			t.target = target;
+			return t;
+		}
+
 		public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween
 		{
 			t.autoKill = autoKill;
@@ -316,6 +323,17 @@ namespace DG.Tweening
 		static Tweener To(UnityEngine.Object target, float duration, System.Func<System.Action<float>> setup)
 		{
 			return DOTween.Register(new Tweener(target, duration, setup));
+		}
+
+		/// <summary>Kills the playing tweens and sequences whose target is this component.</summary>
+		public static int DOKill(this Component c, bool complete = false)
+		{
+			int killed = 0;
+			foreach (Tween t in DOTween.playing.ToArray())
+			{
+				if (ReferenceEquals(t.target, c)) { t.Kill(); killed++; }
+			}
+			return killed;
 		}
 
 		public static Tweener DOMove(this Transform t, Vector3 end, float duration)

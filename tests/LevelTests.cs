@@ -92,6 +92,14 @@ public class LevelTests
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Opened("pausePanel"));
 		Assert.Contains("score: 11", Game.Screen());
+		// Retry while the camera comes back after a hit, then after a miss: the new round's shot is one arrow.
+		foreach (int dy in new[] { 0, 400 })
+		{
+			Game.Do("down 540 960", "up 540 " + (960 + dy), "wait 1.2", "click Pause", "click Retry", "wait 5", "tap", "wait 1");
+			Shoot();
+			Assert.Contains("arrowNum: 6", Game.Screen());
+			Assert.Contains("score: 11", Game.Screen());
+		}
 		Game.NoErrors();
 	}
 

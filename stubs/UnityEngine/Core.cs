@@ -189,6 +189,12 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine r in routines) r.done = true;
+			routines.Clear();
+		}
 	}
 
 	public class ScriptableObject : Object { }
