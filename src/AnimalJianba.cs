@@ -23,10 +23,10 @@ public class AnimalJianba : Target
     {
         // Handlers are registered in Awake so they exist before any Start runs; each one is
         // removed again in OnDestroy.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaDown, PullDown);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaGreate, OnJianbaGreate);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaBlink, OnJianbaBlink);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaDown, PullDown);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaGreate, OnJianbaGreate);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaBlink, OnJianbaBlink);
 
     }
 
@@ -35,10 +35,10 @@ public class AnimalJianba : Target
         // The wall is spawned separately, not as a child, so it has to be destroyed together with
         // the target.
         Destroy(wall);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaDown, PullDown);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaGreate, OnJianbaGreate);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaBlink, OnJianbaBlink);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaDown, PullDown);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaGreate, OnJianbaGreate);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaBlink, OnJianbaBlink);
 
     }
 

@@ -27,10 +27,10 @@ public class ArrowPanel : MonoBehaviour {
     ResourceRequest req;
     // Use this for initialization
     public void Awake() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
     }
     public void OnDestroy() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
         Clear();
     }
     void Start () {
@@ -174,7 +174,7 @@ public class ArrowPanel : MonoBehaviour {
         RefreshUI();
 
         MicData data = new MicData("equip");
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+        MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
     }
 
     public void OnBuyClick() {
@@ -185,10 +185,10 @@ public class ArrowPanel : MonoBehaviour {
             RefreshUI();
 
             MicData data = new MicData("equip");
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
         }
         else {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
+            MSGCenter.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
         }
     }
 
@@ -211,7 +211,7 @@ public class ArrowPanel : MonoBehaviour {
             RefreshUI();
 
             MicData mic = new MicData("equip");
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", mic);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", mic);
         }
     }
 }

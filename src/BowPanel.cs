@@ -29,10 +29,10 @@ public class BowPanel : MonoBehaviour {
     ResourceRequest req;
     // Use this for initialization
     public void Awake() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
     }
     public void OnDestroy() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
         Clear();
     }
     void Start () {
@@ -59,7 +59,7 @@ public class BowPanel : MonoBehaviour {
         }
         Init();
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeBowTab", null);
+        MSGCenter.GetInstance().RunListener("Msg_ChangeBowTab", null);
         canvas.interactable = true;
     }
 
@@ -102,7 +102,7 @@ public class BowPanel : MonoBehaviour {
         RefreshBow();
         RefreshUI();
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeBowTab", null);
+        MSGCenter.GetInstance().RunListener("Msg_ChangeBowTab", null);
     }
     public void OnClickRight() {
         index++;
@@ -113,7 +113,7 @@ public class BowPanel : MonoBehaviour {
         RefreshBow();
         RefreshUI();
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeBowTab", null);
+        MSGCenter.GetInstance().RunListener("Msg_ChangeBowTab", null);
     }
 
     public void RefreshBow() {
@@ -188,7 +188,7 @@ public class BowPanel : MonoBehaviour {
         RefreshUI();
 
         MicData data = new MicData("equip");
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+        MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
     }
 
     public void OnBuyClick() {
@@ -199,10 +199,10 @@ public class BowPanel : MonoBehaviour {
             RefreshUI();
 
             MicData data = new MicData("equip");
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
         }
         else {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
+            MSGCenter.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
         }
     }
 
@@ -225,7 +225,7 @@ public class BowPanel : MonoBehaviour {
             RefreshUI();
 
             MicData mic = new MicData("equip");
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", mic);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", mic);
         }
     }
 

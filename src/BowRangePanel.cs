@@ -46,8 +46,8 @@ public class BowRangePanel : MonoBehaviour, LayerOderInterface {
         Sequence sq = DOTween.Sequence();
         sq.Append(bg.DOAnchorPos(new Vector2(0, 1800), 0.3f).SetEase(Ease.OutSine));
         sq.AppendCallback(() => {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableBlank", true);
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableBuff", true);
+            MSGCenter.GetInstance().RunListener("Msg_EnableBlank", true);
+            MSGCenter.GetInstance().RunListener("Msg_EnableBuff", true);
             Destroy(gameObject);
         });
         sq.SetAutoKill(true);
@@ -59,11 +59,11 @@ public class BowRangePanel : MonoBehaviour, LayerOderInterface {
         sq.AppendCallback(() => {
             if (GameShare.CurMode == 1) {
                 ViewBigMap.popShopEquip = 1;
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "map");
+                MSGCenter.GetInstance().RunListener("Msg_GoTo", "map");
             }
             else {
                 ViewSuperMap.popShopEquip = 1;
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "supermap");
+                MSGCenter.GetInstance().RunListener("Msg_GoTo", "supermap");
             }
 
             Destroy(gameObject);

@@ -26,7 +26,7 @@ public class ChildPanel : MonoBehaviour
     {
         if (b)
         {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener(Msg.Msg_ShopChangeTab, name);
+            MSGCenter.GetInstance().RunListener(Msg.Msg_ShopChangeTab, name);
         }
     }
 }

@@ -11,10 +11,10 @@ public class CoinLayer : MonoBehaviour {
 
     // Use this for initialization
     private void Awake() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
     }
     private void OnDestroy() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
     }
     void Start () {
         Init();

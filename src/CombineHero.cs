@@ -45,7 +45,7 @@ public class CombineHero : MonoBehaviour
 
 	public void Awake ()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ChangeArrow",ChangeArrow);
+		MSGCenter.GetInstance().Register("Msg_ChangeArrow",ChangeArrow);
 
 	}
 
@@ -53,7 +53,7 @@ public class CombineHero : MonoBehaviour
 
 	public void OnDestroy()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ChangeArrow",ChangeArrow);
+		MSGCenter.GetInstance().Remove("Msg_ChangeArrow",ChangeArrow);
 	}
 	/// <summary>
 	/// Throws if no arrow was mounted, since arrow is only set in MountEquip.

@@ -55,14 +55,14 @@ public class DailyPanel : MonoBehaviour , LayerOderInterface {
 	void Awake()
 	{
 		// Registered in Awake so a video result arriving before Start is still caught.
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ShowEquip",OnShowEquip);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess",OnVideoSuccess);
+		MSGCenter.GetInstance().Register("Msg_ShowEquip",OnShowEquip);
+		MSGCenter.GetInstance().Register("Msg_VideoSuccess",OnVideoSuccess);
 	}
 
 	void OnDestroy()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ShowEquip",OnShowEquip);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess",OnVideoSuccess);
+		MSGCenter.GetInstance().Remove("Msg_ShowEquip",OnShowEquip);
+		MSGCenter.GetInstance().Remove("Msg_VideoSuccess",OnVideoSuccess);
 		LayerOderManager.GetInstance().Remove(this);
 	}
 
@@ -80,7 +80,7 @@ public class DailyPanel : MonoBehaviour , LayerOderInterface {
 	public void OnClickSign()
 	{
 		MicData micData=new MicData("dailyaward",false);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT",micData);
+		MSGCenter.GetInstance().RunListener("PLAY_EFFECT",micData);
 		SignMode=1;
 		// Sign argument 1 is the normal claim; OnVideoSuccess passes 2 for the doubled claim.
 		UserData.GetInstance().Sign(1);

@@ -63,36 +63,36 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
     void Awake()
     {
         // 订阅事件
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_EnableBlank", EnableItemBlank);
+        MSGCenter.GetInstance().Register("Msg_EnableBlank", EnableItemBlank);
         // Every Register here has a matching Remove in OnDestroy; add or drop them in pairs so no
         // handler outlives this panel.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_HitNum", UpdateHitNum);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_BullNum", UpdateBullNum);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_EnableCircle", EnableTimeCircle);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_GameUIRefresh", RefreshUI);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_JianbaPerfect", OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_HitResult", OnHitResult);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ChangeWind", OnWindChange);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_EnableBuff", EnableBuff);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_Retry", ResetUI);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_EnableTimePvp", EnableTimeObj);
+        MSGCenter.GetInstance().Register("Msg_HitNum", UpdateHitNum);
+        MSGCenter.GetInstance().Register("Msg_BullNum", UpdateBullNum);
+        MSGCenter.GetInstance().Register("Msg_EnableCircle", EnableTimeCircle);
+        MSGCenter.GetInstance().Register("Msg_GameUIRefresh", RefreshUI);
+        MSGCenter.GetInstance().Register("Msg_JianbaPerfect", OnJianbaPerfect);
+        MSGCenter.GetInstance().Register("Msg_HitResult", OnHitResult);
+        MSGCenter.GetInstance().Register("Msg_ChangeWind", OnWindChange);
+        MSGCenter.GetInstance().Register("Msg_EnableBuff", EnableBuff);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_Retry", ResetUI);
+        MSGCenter.GetInstance().Register("Msg_EnableTimePvp", EnableTimeObj);
     }
     void OnDestroy()
     {
         // 退订一下
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_EnableBlank", EnableItemBlank);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_HitNum", UpdateHitNum);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_BullNum", UpdateBullNum);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_EnableCircle", EnableTimeCircle);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_GameUIRefresh", RefreshUI);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_JianbaPerfect", OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_HitResult", OnHitResult);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ChangeWind", OnWindChange);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_EnableBuff", EnableBuff);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_Retry", ResetUI);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_EnableTimePvp", EnableTimeObj);
+        MSGCenter.GetInstance().Remove("Msg_EnableBlank", EnableItemBlank);
+        MSGCenter.GetInstance().Remove("Msg_HitNum", UpdateHitNum);
+        MSGCenter.GetInstance().Remove("Msg_BullNum", UpdateBullNum);
+        MSGCenter.GetInstance().Remove("Msg_EnableCircle", EnableTimeCircle);
+        MSGCenter.GetInstance().Remove("Msg_GameUIRefresh", RefreshUI);
+        MSGCenter.GetInstance().Remove("Msg_JianbaPerfect", OnJianbaPerfect);
+        MSGCenter.GetInstance().Remove("Msg_HitResult", OnHitResult);
+        MSGCenter.GetInstance().Remove("Msg_ChangeWind", OnWindChange);
+        MSGCenter.GetInstance().Remove("Msg_EnableBuff", EnableBuff);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_Retry", ResetUI);
+        MSGCenter.GetInstance().Remove("Msg_EnableTimePvp", EnableTimeObj);
         // Pairs with the Push in Start, so the layer stack never keeps a destroyed panel.
         LayerOderManager.GetInstance().Remove(this);
         SDKManager.ExitScene("GameLayer");
@@ -259,7 +259,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         {
             //卸下装备
             GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[2];
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeArrow", null);
+            MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
             RefreshUI(null);
             return;
         }
@@ -283,7 +283,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         {
             //卸下装备
             GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[3];
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeArrow", null);
+            MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
             RefreshUI(null);
             return;
         }
@@ -305,7 +305,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         {
             //卸下装备
             GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[4];
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeArrow", null);
+            MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
             RefreshUI(null);
             return;
         }
@@ -327,7 +327,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         {
             //卸下装备
             GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[5];
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeArrow", null);
+            MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
             RefreshUI(null);
             return;
         }
@@ -349,7 +349,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         {
             //卸下装备
             GameConfig.GetInstance().DefWind = GameData.GetInstance().arrowData[6];
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ChangeArrow", null);
+            MSGCenter.GetInstance().RunListener("Msg_ChangeArrow", null);
             RefreshUI(null);
             return;
         }
@@ -401,8 +401,8 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
                 GameConfig.GetInstance().ShootPlayer0();
                 ManagerScene.CurScene.GetComponent<SceneGame>().ShootCamera.GetComponent<FollowTarget>().StopAndMove();
                 GameConfig.GetInstance().OneShootResultPlayer0(0);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableJianbaMove", true);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_DestroyLastArrow", null);
+                MSGCenter.GetInstance().RunListener("Msg_EnableJianbaMove", true);
+                MSGCenter.GetInstance().RunListener("Msg_DestroyLastArrow", null);
             }
             // The cast truncates, so 4.9 seconds left shows as "4".
             timeTxt.text = ((int)timeCounter).ToString();

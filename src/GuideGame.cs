@@ -38,15 +38,15 @@ public class GuideGame :SceneBase
 
         // Each Register here must have a matching Remove in OnDestroy, or the singleton keeps
         // calling into a destroyed scene.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_Ready", OnReady);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_StartAnim", StartManAnimate);
+        MSGCenter.GetInstance().Register("Msg_Ready", OnReady);
+        MSGCenter.GetInstance().Register("Msg_StartAnim", StartManAnimate);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ContinueGame", ContinueGame);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ChangeArrow", ChangeArrow);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_DestroyLastArrow", DestroyLastArrow);
+        MSGCenter.GetInstance().Register("Msg_ContinueGame", ContinueGame);
+        MSGCenter.GetInstance().Register("Msg_ChangeArrow", ChangeArrow);
+        MSGCenter.GetInstance().Register("Msg_DestroyLastArrow", DestroyLastArrow);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_GuideStartGame", CanRang);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_GuideSetWind", CalWind);
+        MSGCenter.GetInstance().Register("Msg_GuideStartGame", CanRang);
+        MSGCenter.GetInstance().Register("Msg_GuideSetWind", CalWind);
     }
 
     private void InitGuideData()
@@ -60,15 +60,15 @@ public class GuideGame :SceneBase
 
     void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_Ready", OnReady);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_StartAnim",StartManAnimate);
+        MSGCenter.GetInstance().Remove("Msg_Ready", OnReady);
+        MSGCenter.GetInstance().Remove("Msg_StartAnim",StartManAnimate);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ContinueGame", ContinueGame);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ChangeArrow", ChangeArrow);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_DestroyLastArrow", DestroyLastArrow);
+        MSGCenter.GetInstance().Remove("Msg_ContinueGame", ContinueGame);
+        MSGCenter.GetInstance().Remove("Msg_ChangeArrow", ChangeArrow);
+        MSGCenter.GetInstance().Remove("Msg_DestroyLastArrow", DestroyLastArrow);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_GuideStartGame", CanRang);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_GuideSetWind", CalWind);
+        MSGCenter.GetInstance().Remove("Msg_GuideStartGame", CanRang);
+        MSGCenter.GetInstance().Remove("Msg_GuideSetWind", CalWind);
     }
 
     void Start()
@@ -76,7 +76,7 @@ public class GuideGame :SceneBase
         // The tutorial always plays the first background track, whatever the player's progress.
         string r = "BG1";
         MicData data = new MicData(r, true);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM", data);
+        MSGCenter.GetInstance().RunListener("PLAY_BGM", data);
 
         // Must come before InitGame, because SetHand and ResetCameraPos read these positions.
         RecordCameraPos();
@@ -378,7 +378,7 @@ public class GuideGame :SceneBase
         // StartPos. The coroutine's first tween step reads that start pose on a later frame.
         SetUI();
         ResetCameraPos();
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_HeroPos",null);
+        MSGCenter.GetInstance().RunListener("Msg_HeroPos",null);
 
     }
     
@@ -389,12 +389,12 @@ public class GuideGame :SceneBase
 
         GameConfig.GetInstance().InitCurData();
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableBlank", false);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableBuff", false);
+        MSGCenter.GetInstance().RunListener("Msg_EnableBlank", false);
+        MSGCenter.GetInstance().RunListener("Msg_EnableBuff", false);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GameUIRefresh", null);
+        MSGCenter.GetInstance().RunListener("Msg_GameUIRefresh", null);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GiftBoxRefresh", null);
+        MSGCenter.GetInstance().RunListener("Msg_GiftBoxRefresh", null);
 
 
         GameShare.Hand.GetComponent<HeroContrl>().UnReady();
@@ -419,10 +419,10 @@ public class GuideGame :SceneBase
 
         GameShare.HandBreath.HideHero();
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ArrowNum", null);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_HitNum", null);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_BullNum", null);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_HeroPos", null);
+        MSGCenter.GetInstance().RunListener("Msg_ArrowNum", null);
+        MSGCenter.GetInstance().RunListener("Msg_HitNum", null);
+        MSGCenter.GetInstance().RunListener("Msg_BullNum", null);
+        MSGCenter.GetInstance().RunListener("Msg_HeroPos", null);
     }
 
 	public void InitPauseView()
@@ -465,7 +465,7 @@ public class GuideGame :SceneBase
     public void ContinueGame(object data)
     {
         GameShare.Hand.GetComponent<HeroContrl>().Ready();
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_EnableBlank", true);
+        MSGCenter.GetInstance().RunListener("Msg_EnableBlank", true);
     }
 
     public void RecordCameraPos()

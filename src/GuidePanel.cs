@@ -16,12 +16,12 @@ public class GuidePanel : MonoBehaviour, LayerOderInterface
 
     public void Awake()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_RemoveGuide", OnRemoveGuide);
+        MSGCenter.GetInstance().Register("Msg_RemoveGuide", OnRemoveGuide);
     }
 
     public void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_RemoveGuide", OnRemoveGuide);
+        MSGCenter.GetInstance().Remove("Msg_RemoveGuide", OnRemoveGuide);
         LayerOderManager.GetInstance().Remove(this);
     }
 

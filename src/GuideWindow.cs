@@ -44,21 +44,21 @@ public class GuideWindow : MonoBehaviour, LayerOderInterface
 
     public void Awake()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_EnableBlank", EnableItemBlank);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_Shoot", HideStep);
+        MSGCenter.GetInstance().Register("Msg_EnableBlank", EnableItemBlank);
+        MSGCenter.GetInstance().Register("Msg_Shoot", HideStep);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_Ready", OnReady);
+        MSGCenter.GetInstance().Register("Msg_Ready", OnReady);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_HitResult", OnHitResult);
+        MSGCenter.GetInstance().Register("Msg_HitResult", OnHitResult);
     }
 
     void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_EnableBlank", EnableItemBlank);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_Shoot", HideStep);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_Ready", OnReady);
+        MSGCenter.GetInstance().Remove("Msg_EnableBlank", EnableItemBlank);
+        MSGCenter.GetInstance().Remove("Msg_Shoot", HideStep);
+        MSGCenter.GetInstance().Remove("Msg_Ready", OnReady);
 
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_HitResult", OnHitResult);
+        MSGCenter.GetInstance().Remove("Msg_HitResult", OnHitResult);
     }
 
     void Start()
@@ -160,7 +160,7 @@ public class GuideWindow : MonoBehaviour, LayerOderInterface
 		handAnim.SetBool("release",false);
 
 		// Lets GuideGame accept the entrance tap.
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GuideStartGame", null);
+		MSGCenter.GetInstance().RunListener("Msg_GuideStartGame", null);
 	}
 
 	public void Step2(object data = null)
@@ -176,7 +176,7 @@ public class GuideWindow : MonoBehaviour, LayerOderInterface
 		handAnim.SetBool("release",true);
 
 		// No wind for the release lesson. Step3 turns on wind 1.
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GuideSetWind", 0f);
+		MSGCenter.GetInstance().RunListener("Msg_GuideSetWind", 0f);
 	}
 
 	public void Step3(object data = null)
@@ -188,7 +188,7 @@ public class GuideWindow : MonoBehaviour, LayerOderInterface
 		step3.SetActive(true);
 		step4.SetActive(false);
 
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GuideSetWind", 1f);
+		MSGCenter.GetInstance().RunListener("Msg_GuideSetWind", 1f);
 	}
 
 	public void Step4(object data = null)

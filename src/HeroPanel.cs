@@ -32,12 +32,12 @@ public class HeroPanel : MonoBehaviour
     {
         // Every panel registered for this message receives it, so OnVideoSuccess checks
         // SDKManager.videoPos before granting anything.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
     }
 
     public void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
         Clear();
     }
 
@@ -238,7 +238,7 @@ public class HeroPanel : MonoBehaviour
             UserData.GetInstance().UnlockHero(index);
             UserData.GetInstance().EquipHero(index);
             RefreshUI();
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", new MicData("equip" ,false));
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", new MicData("equip" ,false));
         }
     }
 
@@ -247,7 +247,7 @@ public class HeroPanel : MonoBehaviour
         UserData.GetInstance().EquipHero(index);
         RefreshUI();
         var data = new MicData("equip", false);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+        MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
     }
 
     public void OnBuyClick()
@@ -262,11 +262,11 @@ public class HeroPanel : MonoBehaviour
             RefreshUI();
 
             var data = new MicData("equip", false);
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
         }
         else
         {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
+            MSGCenter.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
         }
     }
 }

@@ -24,19 +24,19 @@ public class Jianba : Target
 
     void Awake()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_EnableJianbaMove, OnJianbaMoveEnable);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaGreate, OnJianbaGreate);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register(Msg.Msg_JianbaBlink, OnJianbaBlink);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
+        MSGCenter.GetInstance().Register(Msg.Msg_EnableJianbaMove, OnJianbaMoveEnable);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaGreate, OnJianbaGreate);
+        MSGCenter.GetInstance().Register(Msg.Msg_JianbaBlink, OnJianbaBlink);
     }
 
     void OnDestroy()
     {
         Destroy(wall);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_EnableJianbaMove, OnJianbaMoveEnable);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaGreate, OnJianbaGreate);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove(Msg.Msg_JianbaBlink, OnJianbaBlink);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaPerfect, OnJianbaPerfect);
+        MSGCenter.GetInstance().Remove(Msg.Msg_EnableJianbaMove, OnJianbaMoveEnable);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaGreate, OnJianbaGreate);
+        MSGCenter.GetInstance().Remove(Msg.Msg_JianbaBlink, OnJianbaBlink);
     }
 
     // Use this for initialization

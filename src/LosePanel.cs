@@ -48,7 +48,7 @@ public class LosePanel : MonoBehaviour, LayerOderInterface
 		Sequence sq = DOTween.Sequence();
 		sq.Append(bg.DOAnchorPos(new Vector2(0, 1800), 0.3f).SetEase(Ease.OutSine));
 		sq.AppendCallback(() => {
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener(msg, data);
+			MSGCenter.GetInstance().RunListener(msg, data);
 			Destroy(gameObject);
 		});
 		sq.SetAutoKill(true);

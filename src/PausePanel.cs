@@ -59,7 +59,7 @@ public class PausePanel : MonoBehaviour, LayerOderInterface
 		sq.Append(bg.DOAnchorPos(new Vector2(0, 1800), 0.3f).SetEase(Ease.OutSine));
 		sq.AppendCallback(() => {
 			if (msg != null)
-				BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener(msg, data);
+				MSGCenter.GetInstance().RunListener(msg, data);
 			Destroy(gameObject);
 		});
 		sq.SetAutoKill(true);

@@ -94,9 +94,9 @@ public class PvpMatchPanel : MonoBehaviour
                 PlayerCoin.SetActive(true);
                 Search.SetActive(false);
                 Vs.SetActive(true);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_HidePvpBack", null);
+                MSGCenter.GetInstance().RunListener("Msg_HidePvpBack", null);
                 MicData musicData = new MicData("match",false);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", musicData);
+                MSGCenter.GetInstance().RunListener("PLAY_EFFECT", musicData);
                 StartCoroutine(DelayStart());
 
             }
@@ -110,7 +110,7 @@ public class PvpMatchPanel : MonoBehaviour
 
         // Destroys the grandparent so the whole lobby closes before moving to the game.
         Destroy(transform.parent.parent.gameObject);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "game");
+        MSGCenter.GetInstance().RunListener("Msg_GoTo", "game");
         
     }
     public void InitUI()

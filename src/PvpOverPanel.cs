@@ -99,7 +99,7 @@ public class PvpOverPanel : MonoBehaviour, LayerOderInterface
 
     public void OnClickBack()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "pvp");
+        MSGCenter.GetInstance().RunListener("Msg_GoTo", "pvp");
         Destroy(gameObject);
     }
     public void OnClickTalk()
@@ -128,7 +128,7 @@ public class PvpOverPanel : MonoBehaviour, LayerOderInterface
     /// </summary>
     public void OnClickRematch()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_Retry", null);
+        MSGCenter.GetInstance().RunListener("Msg_Retry", null);
         Destroy(gameObject);
     }
     public void OnClickNice()

@@ -51,7 +51,7 @@ public class RatePanel : MonoBehaviour, LayerOderInterface
 		Sequence sequence = DOTween.Sequence();
 		sequence.Append(bg.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutSine));
 		sequence.AppendCallback(() => {
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShowWin", null);
+			MSGCenter.GetInstance().RunListener("Msg_ShowWin", null);
 			Destroy(this.gameObject);
 		});
 		sequence.SetAutoKill(true);

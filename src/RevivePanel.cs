@@ -104,7 +104,7 @@ public class RevivePanel : MonoBehaviour , LayerOderInterface
 		seq.AppendCallback(()=>{
 			// The lose screen is requested only after the slide-out finishes, just before the
 			// panel is destroyed.
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShowLose",null);
+			MSGCenter.GetInstance().RunListener("Msg_ShowLose",null);
 			Destroy(this.gameObject);
 		});
 		seq.SetAutoKill(true);

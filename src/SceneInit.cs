@@ -26,7 +26,7 @@ public class SceneInit : SceneBase
 		SDKManager.GetInstance();
 		SoundManager.GetInstance();
 		LayerOderManager.GetInstance();
-		BaseAllSceneSingleton<KeyListener>.GetInstance();
+		KeyListener.GetInstance();
 
 		Application.runInBackground=true;
 
@@ -72,7 +72,7 @@ public class SceneInit : SceneBase
 
 		
 		MicData micdata=new MicData("BGmenu",true);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM",micdata);
+		MSGCenter.GetInstance().RunListener("PLAY_BGM",micdata);
 
 	}
 

@@ -11,13 +11,13 @@ public class SceneLoading : SceneBase {
 	// Use this for initialization
 	void Awake()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_LoadDone",OnSceneLoadComplete);
+		MSGCenter.GetInstance().Register("Msg_LoadDone",OnSceneLoadComplete);
 
 	}
 
 	void OnDestroy()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_LoadDone",OnSceneLoadComplete);
+		MSGCenter.GetInstance().Remove("Msg_LoadDone",OnSceneLoadComplete);
 	}
 
 	void Start ()

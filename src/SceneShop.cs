@@ -9,12 +9,12 @@ public class SceneShop : SceneBase
     void Awake()
     {
         ManagerScene.CurScene = transform;
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
+        MSGCenter.GetInstance().Register("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
     }
 
     void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
+        MSGCenter.GetInstance().Remove("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
     }
 
     void Start()

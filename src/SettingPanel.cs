@@ -14,10 +14,10 @@ public class SettingPanel : MonoBehaviour, LayerOderInterface {
 
     // Use this for initialization
     private void Awake() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PaySuccess", OnPurchaseSuccess);
+        MSGCenter.GetInstance().Register("Msg_PaySuccess", OnPurchaseSuccess);
     }
     private void OnDestroy() {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PaySuccess", OnPurchaseSuccess);
+        MSGCenter.GetInstance().Remove("Msg_PaySuccess", OnPurchaseSuccess);
         LayerOderManager.GetInstance().Remove(this);
     }
     void Start () {

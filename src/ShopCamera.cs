@@ -18,12 +18,12 @@ public class ShopCamera : MonoBehaviour
     {
         myTransform = transform;
         // Reset is also driven by Msg_ChangeBowTab. The message data is ignored.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ChangeBowTab", Reset);
+        MSGCenter.GetInstance().Register("Msg_ChangeBowTab", Reset);
     }
 
     void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ChangeBowTab", Reset);
+        MSGCenter.GetInstance().Remove("Msg_ChangeBowTab", Reset);
     }
 
     void Start()

@@ -35,12 +35,12 @@ public class SightPanel : MonoBehaviour
 
     public void Awake()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Register("Msg_VideoSuccess", OnVideoSuccess);
     }
 
     public void OnDestroy()
     {
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
+        MSGCenter.GetInstance().Remove("Msg_VideoSuccess", OnVideoSuccess);
         Clear();
     }
 
@@ -244,7 +244,7 @@ public class SightPanel : MonoBehaviour
         UserData.GetInstance().EquipSight(index);
         RefreshUI();
         var data = new MicData("equip", false);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+        MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
     }
 
     public void OnBuyClick()
@@ -257,12 +257,12 @@ public class SightPanel : MonoBehaviour
             UserData.GetInstance().EquipSight(index);
             RefreshUI();
             var data = new MicData("equip", false);
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", data);
         }
         else
         {
             // When coins are short, nothing is bought and the shop switches to the coin layer.
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
+            MSGCenter.GetInstance().RunListener("Msg_ShopChangeLayer", 1);
         }
     }
 
@@ -291,7 +291,7 @@ public class SightPanel : MonoBehaviour
             UserData.GetInstance().UnlockSight(index, 3600);
             UserData.GetInstance().EquipSight(index);
             RefreshUI();
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", new MicData("equip", false));
+            MSGCenter.GetInstance().RunListener("PLAY_EFFECT", new MicData("equip", false));
         }
     }
 }

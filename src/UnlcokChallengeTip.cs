@@ -54,7 +54,7 @@ public class UnlcokChallengeTip : MonoBehaviour,LayerOderInterface
         // Msg_ShowWin is sent only after the shrink finishes, so the win panel opens after this
         // popup has closed rather than alongside it.
         sequence.AppendCallback(() => {
-            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShowWin",null);
+            MSGCenter.GetInstance().RunListener("Msg_ShowWin",null);
             Destroy (this.gameObject); 
         });
         sequence.SetAutoKill(true);

@@ -68,7 +68,7 @@ public class ViewInit : MonoBehaviour, LayerOderInterface {
 		// Until PlayerGuide is set to 1, Start goes to the guide instead of the game.
 		if(PlayerPrefs.GetInt("PlayerGuide")!=1)
 		{
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo","guide");
+			MSGCenter.GetInstance().RunListener("Msg_GoTo","guide");
 		}
 		else
 		{

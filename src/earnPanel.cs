@@ -68,8 +68,8 @@ public class earnPanel : MonoBehaviour , LayerOderInterface
 		seq.Append(bg.DOScale(Vector3.zero,0.3f).SetEase(Ease.OutSine));
 		seq.AppendCallback(()=>{
 			// Sent before Destroy so listeners still run while the panel exists.
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_IncreaseArrowNum",1);
-			BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ContinueGame",null);
+			MSGCenter.GetInstance().RunListener("Msg_IncreaseArrowNum",1);
+			MSGCenter.GetInstance().RunListener("Msg_ContinueGame",null);
 			Destroy(this.gameObject);
 		});
 		seq.SetAutoKill(true);

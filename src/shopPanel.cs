@@ -36,14 +36,14 @@ public class shopPanel : MonoBehaviour, LayerOderInterface
 
 	public void Awake()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ShopChangeTab", OnTabChange);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_ShopChangeLayer", OnLayerChange);
+		MSGCenter.GetInstance().Register("Msg_ShopChangeTab", OnTabChange);
+		MSGCenter.GetInstance().Register("Msg_ShopChangeLayer", OnLayerChange);
 	}
 
 	public void OnDestroy()
 	{
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ShopChangeTab", OnTabChange);
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_ShopChangeLayer", OnLayerChange);
+		MSGCenter.GetInstance().Remove("Msg_ShopChangeTab", OnTabChange);
+		MSGCenter.GetInstance().Remove("Msg_ShopChangeLayer", OnLayerChange);
 		// Takes the window off the LayerOderManager stack it was pushed onto in Start.
 		LayerOderManager.GetInstance().Remove(this);
 	}
