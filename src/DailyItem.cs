@@ -24,7 +24,7 @@ public class DailyItem : MonoBehaviour {
 
 
 	public int day=1;
-	SignConfig1 config;
+	SignConfig config;
 
 	void Awake()
 	{

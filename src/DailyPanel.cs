@@ -170,8 +170,8 @@ public class DailyPanel : MonoBehaviour , LayerOderInterface {
 	public void OnShowEquip(object data)
 	{
 		
-		// Payload must be a SignConfig1; a different type throws on the cast.
-		SignConfig1 config=(SignConfig1)data;
+		// Payload must be a SignConfig; a different type throws on the cast.
+		SignConfig config=(SignConfig)data;
 
 		if(config.rewardType==1)
 		{

@@ -12,7 +12,7 @@ public class GameConfig {
 	/// Field initializer touches GameData, so the first GameConfig access also builds GameData and
 	/// copies the database. It is replaced by the equipped arrow in InitCurData.
 	/// </summary>
-	public ArrowConfig1 DefWind = GameData.GetInstance().arrowData[1];
+	public ArrowConfig DefWind = GameData.GetInstance().arrowData[1];
 
 	public float handSpeed = 10f;
 	public int ColorTime = 1;

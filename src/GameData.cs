@@ -23,13 +23,13 @@ public class GameData {
 
 	public SqliteDatabase Sql;
 
-	public Dictionary<int, BowConfig1> bowData = new Dictionary<int, BowConfig1>();
+	public Dictionary<int, BowConfig> bowData = new Dictionary<int, BowConfig>();
 
-	public Dictionary<int, ArrowConfig1> arrowData = new Dictionary<int, ArrowConfig1>();
+	public Dictionary<int, ArrowConfig> arrowData = new Dictionary<int, ArrowConfig>();
 
 	public Dictionary<int, MiaozhunConfig> miaozhunqiData = new Dictionary<int, MiaozhunConfig>();
 
-	public Dictionary<int, SignConfig1> SignData = new Dictionary<int, SignConfig1>();
+	public Dictionary<int, SignConfig> SignData = new Dictionary<int, SignConfig>();
 	public Dictionary<int, LuckyConfig> LuckyData = new Dictionary<int, LuckyConfig>();
 	public Dictionary<int, HeroConfig> HeroData = new Dictionary<int, HeroConfig>();
 	
@@ -71,7 +71,7 @@ public class GameData {
 		int count = resultDataTable.Rows.Count;
 		for (int i = 0; i < count; i++){
 			DataRow theDataRow = resultDataTable.Rows[i];
-			SignConfig1 temp = new SignConfig1();
+			SignConfig temp = new SignConfig();
 			temp.day = (int)theDataRow["day"];
 			temp.sign = false;
 			temp.rewardId = (int)theDataRow["reward_id"];
@@ -144,7 +144,7 @@ public class GameData {
 		int count = resultDataTable.Rows.Count;
 		for (int i = 0; i < count; i++){
 			DataRow theDataRow = resultDataTable.Rows[i];
-			BowConfig1 temp = new BowConfig1();
+			BowConfig temp = new BowConfig();
 			temp.id = (int)theDataRow["id"];
 			temp.Name = (string)theDataRow["name"];
 			temp.Power = (int)theDataRow["power"];
@@ -179,7 +179,7 @@ public class GameData {
 		int count = resultDataTable.Rows.Count;
 		for (int i = 0; i < count; i++){
 			DataRow theDataRow = resultDataTable.Rows[i];
-			ArrowConfig1 temp = new ArrowConfig1();
+			ArrowConfig temp = new ArrowConfig();
 			temp.id = (int)theDataRow["id"];
 			temp.Name = (string)theDataRow["name"];
 			temp.Defend = (double)theDataRow["defend"];

@@ -377,7 +377,7 @@ public class UserData {
 	/// <summary>Claims today's reward times over (2 after a video) and sends Msg_ShowEquip with it.</summary>
 	public void Sign(int times){
 		int day = GetSignDayIndex();
-		SignConfig1 config = GameData.GetInstance().SignData[day];
+		SignConfig config = GameData.GetInstance().SignData[day];
 		save.signDay = day;
 		save.signDate = Today();
 		int secs = config.rewardTime < 0 ? -1 : config.rewardTime * times;

@@ -2,7 +2,7 @@
 /// <summary>
 /// An arrowconfig row.
 /// </summary>
-public class ArrowConfig1 {
+public class ArrowConfig {
 	public int id;
 	public string Name;
 	/// <summary>Share of the wind the arrow resists, 0 to 1.</summary>

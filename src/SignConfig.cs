@@ -2,7 +2,7 @@
 /// <summary>
 /// A signconfig row: the reward of one sign-in day.
 /// </summary>
-public class SignConfig1 {
+public class SignConfig {
 	public int day;
 	public bool sign;
 	public int rewardId;

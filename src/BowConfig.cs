@@ -2,7 +2,7 @@
 /// <summary>
 /// A bowconfig row.
 /// </summary>
-public class BowConfig1 {
+public class BowConfig {
 	public int id;
 	public string Name;
 	/// <summary>Range in metres; a level farther than this is out of range.</summary>
