@@ -115,7 +115,7 @@ public class Arrow : MonoBehaviour {
         if (shoot && !stay)
         {
             // A short shot flies until it drops to y 0.2, and then it counts as a 0-score hit.
-            if (GameConfig.GetInstance().BowRangeEnough == false)
+            if (!GameConfig.GetInstance().BowRangeEnough)
             {
                 myTransform.position += dir * speed * Time.deltaTime;
                 if (myTransform.position.y <= 0.2f)
@@ -209,7 +209,7 @@ public class Arrow : MonoBehaviour {
             followCameraScript.smoothing = 14;
 
 
-            if (GameConfig.GetInstance().BowRangeEnough == false)
+            if (!GameConfig.GetInstance().BowRangeEnough)
             {
                 followCameraScript.offset = new Vector3(0, 0.21f, -0.34f);
                 // On a short shot, time scale is set back to 1 after 0.2 seconds.
@@ -636,7 +636,7 @@ public class Arrow : MonoBehaviour {
                 myTransform.position = originPos;
                 if (!loveMode)
                 {
-                    if (GameConfig.GetInstance().BowRangeEnough == false)
+                    if (!GameConfig.GetInstance().BowRangeEnough)
                     {
                         // When the bow cannot reach, the arrow starts 1.4 higher and aims below
                         // ground just past the target, so LateUpdate's y <= 0.2 check ends the

@@ -39,7 +39,7 @@ public class BowRangePanel : MonoBehaviour, LayerOderInterface {
 
     public IEnumerator IntoAct() {
         yield return new WaitForSeconds(0.3f);
-        bg.DOAnchorPos(new Vector2(0, 100), 0.3f).SetEase((Ease.OutBack));
+        bg.DOAnchorPos(new Vector2(0, 100), 0.3f).SetEase(Ease.OutBack);
     }
 
     public void OutToAct() {

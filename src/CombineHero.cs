@@ -126,7 +126,7 @@ public class CombineHero : MonoBehaviour
 			{
 				// Materials are instantiated per renderer so the shader and color changes in
 				// Generate do not touch the prefab's shared assets.
-				skinmeshinfo.materials.Add(Instantiate(s.sharedMaterials[i]) as Material);
+				skinmeshinfo.materials.Add(Instantiate(s.sharedMaterials[i]));
 			}
 			avtarinfo.skmr.Add(s.name, skinmeshinfo);
 		}

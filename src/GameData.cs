@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Data;
-using System.Collections.Generic;
 using LitJson;
 using System.IO;
 
@@ -114,7 +113,7 @@ public class GameData {
 			temp.id = (int)theDataRow["id"];
 			// Casts must match the column types SQLite returns exactly. Here price must be stored
 			// as a real, or the unboxing cast throws.
-			temp.price = (System.Double)theDataRow["price"];
+			temp.price = (double)theDataRow["price"];
 			temp.originNum = (int)theDataRow["origin_num"];
 			temp.realNum = (int)theDataRow["real_num"];
 			temp.androidId = (string)theDataRow["android_id"];
@@ -244,8 +243,8 @@ public class GameData {
 		// Marks the next start as a first run whenever the database is refreshed.
 		PlayerPrefs.SetInt("first", 0);
 
-		string dataPath = System.IO.Path.Combine(Application.streamingAssetsPath, fileName);
-		string startPath = System.IO.Path.Combine(Application.persistentDataPath, fileName);
+		string dataPath = Path.Combine(Application.streamingAssetsPath, fileName);
+		string startPath = Path.Combine(Application.persistentDataPath, fileName);
 
 		// On platforms where StreamingAssets is reached by a URL, such as an Android jar, File
 		// cannot read it. The file is fetched with WWW and the loop busy-waits on the main thread
@@ -260,10 +259,10 @@ public class GameData {
 			
 			// A failed download leaves the old persistent copy in place.
 			if(string.IsNullOrEmpty(temppath.error)){
-				System.IO.File.WriteAllBytes(startPath, temppath.bytes);
+				File.WriteAllBytes(startPath, temppath.bytes);
 			}
-		}else if(System.IO.File.Exists(dataPath)){
-			System.IO.File.Copy(dataPath, startPath, true);
+		}else if(File.Exists(dataPath)){
+			File.Copy(dataPath, startPath, true);
 
 		}else{
 			Debug.Log("ERROR: the file DB named " + fileName + " doesn't exist in the StreamingAssets Folder, please copy it there.");

@@ -55,8 +55,8 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
     /// Field initializers run before the scene is ready, so Start recomputes both halves from the
     /// real screen size.
     /// </summary>
-    float w = UnityEngine.Screen.width * 0.5f; // 屏幕一半的宽度
-    float h = UnityEngine.Screen.height * 0.5f; // 屏幕一半的高度
+    float w = Screen.width * 0.5f; // 屏幕一半的宽度
+    float h = Screen.height * 0.5f; // 屏幕一半的高度
 
     // 以下两个方法是在 Unity 3D 脚本生命周期中比较特殊的方法了。
     // 它们确保该脚本无论在任何情况下使用，订阅与退订事件都不会配对出错
@@ -101,8 +101,8 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
     void Start()
     {
 
-        w = UnityEngine.Screen.width * 0.5f; // 屏幕一半的宽度
-        h = UnityEngine.Screen.height * 0.5f; // 屏幕一半的高度
+        w = Screen.width * 0.5f; // 屏幕一半的宽度
+        h = Screen.height * 0.5f; // 屏幕一半的高度
 
         // The scene's shoot camera is cached here because Update and OnJianbaPerfect project world
         // points through it every frame.

@@ -77,7 +77,7 @@ public class GuideWindow : MonoBehaviour, LayerOderInterface
     	if (step == 1)
     	{
     		Step2 ();
-    	}else if(step == 3 && b == false)
+    	}else if(step == 3 && !b)
     	{
     		Step4 ();
     		WindAnim ();

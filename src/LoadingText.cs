@@ -7,7 +7,7 @@ using DG.Tweening;
 /// </summary>
 public class LoadingText : MonoBehaviour {
 
-	private DG.Tweening.Tweener tween;
+	private Tweener tween;
 
 	public Transform[] sprites=new Transform[7];
 

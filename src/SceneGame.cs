@@ -256,7 +256,7 @@ public class SceneGame : SceneBase
 
 		GameObject prefab = LoadingManager.GetInstance ().GetObject (arrow) as GameObject;
 		if (prefab) {
-			GameObject newOne = Instantiate<GameObject> ((GameObject)prefab);
+			GameObject newOne = Instantiate<GameObject> (prefab);
 			newOne.transform.SetParent (this.transform, true);
 			arrows.Add (newOne);
 			newOne.transform.position = new Vector3 (0, -5, 0);

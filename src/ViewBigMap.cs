@@ -42,7 +42,7 @@ public class ViewBigMap : MonoBehaviour {
 	{
 		for (int n = first; n < first + count; n++)
 		{
-			GameObject item = Instantiate(levelItem) as GameObject;
+			GameObject item = Instantiate(levelItem);
 			item.name = "Level" + n;
 			item.transform.SetParent(levelItem.transform.parent, false);
 			item.SetActive(true);
