@@ -385,14 +385,12 @@ public class Arrow : MonoBehaviour {
             if (gift.score == ColorSwitch.curColor)
             {
                 score = 5;
-                MicData dt1 = new MicData("bonus", false);
-                MSGCenter.GetInstance().RunListener("PLAY_EFFECT", dt1);
+                MSGCenter.GetInstance().RunListener("PLAY_EFFECT", new MicData("bonus", false));
             }
             else
             {
                 score = 2;
-                MicData dt = new MicData("boom", false);
-                MSGCenter.GetInstance().RunListener("PLAY_EFFECT", dt);
+                MSGCenter.GetInstance().RunListener("PLAY_EFFECT", new MicData("boom", false));
             }
             if (GameConfig.GetInstance().data.id == -1 || string.IsNullOrEmpty(GameConfig.GetInstance().data.lastTime))
             {

@@ -109,15 +109,14 @@ public class CombineHero : MonoBehaviour
 	/// </summary>
 	private void _GetSkinMeshInfo(GameObject prefab, AvtarInfo avtarinfo)
 	{
-		SkinnedMeshRenderer[] skmr;
-		skmr = prefab.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+		SkinnedMeshRenderer[] skmr = prefab.GetComponentsInChildren<SkinnedMeshRenderer>(true);
 
 		foreach (SkinnedMeshRenderer s in skmr)
 		{
 			List<string> bonesName = new List<string>();
 			for (int i=0;i<s.bones.Length;i++) {bonesName.Add(s.bones[i].name);}
 
-			SkinMeshInfo skinmeshinfo; skinmeshinfo = new SkinMeshInfo();
+			SkinMeshInfo skinmeshinfo = new SkinMeshInfo();
 			skinmeshinfo.mesh = s.sharedMesh;
 			skinmeshinfo.materials = new List<Material>();
 			skinmeshinfo.bonesName = bonesName;

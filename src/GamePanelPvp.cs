@@ -569,7 +569,6 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
                 resultStr = "Miss";
             }
             resultTxt.text = resultStr;
-            RectTransform rt = resultTxt.GetComponent<RectTransform>();
             resultTxt.gameObject.SetActive(true);
             resultTxt.color = Color.white;
             Sequence sequence = DOTween.Sequence();

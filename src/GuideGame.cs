@@ -117,8 +117,7 @@ public class GuideGame :SceneBase
     	Debug.Log("ob --- " + ob);
     	// The payload must be a boxed float. Step2 sends 0f and Step3 sends 1f, and an int would
     	// throw here.
-    	float w = (float)ob;
-    	GameConfig.GetInstance().Wind = w;
+    	GameConfig.GetInstance().Wind = (float)ob;
     	// The direction is fixed to 1, so the tutorial wind always blows the same way.
     	GameConfig.GetInstance().WindDir =1;
     }

@@ -153,8 +153,7 @@ public class LoadingManager: MonoBehaviour{
 	/// listed + 5 extras = 23, and for "guide" it is 17 + 5 = 22.
 	/// </summary>
 	public int GetLoadresNum(string view){
-		int count = 0;
-		count += loadData[view].Count;
+		int count = loadData[view].Count;
 		if (view == "game" || view == "guide") {
 			// The five extras are the scene, arrow, bow, sight and target. Their slots sit at
 			// resNum - 5 to resNum - 1 in the Load*Res methods.

@@ -263,8 +263,7 @@ public class SDKManager : MonoBehaviour
         }
         else if (Application.platform == platIOS)
         {
-            string re = "{\"page\":\"pause\"}";
-            MetaUnity.invokeMeta(0x100002, re);
+            MetaUnity.invokeMeta(0x100002, "{\"page\":\"pause\"}");
         }
     }
 		
@@ -353,8 +352,7 @@ public class SDKManager : MonoBehaviour
         }
         else if (Application.platform == platIOS)
         {
-            var re = string.Empty;
-            MetaUnity.invokeMeta (0x300001, re);
+            MetaUnity.invokeMeta (0x300001, string.Empty);
             return IOSAdManager.GetInstance().hasNative;
         }
         return false;
@@ -420,8 +418,7 @@ public class SDKManager : MonoBehaviour
     }
 
 	public static void ShowLoadingAD(){
-		var avilable = IsNativeAble ();
-		if (avilable) {
+		if (IsNativeAble ()) {
 			if (GetNativeWithBanner ()) {
 				ShowBanner ();
 			} else {

@@ -552,12 +552,10 @@ public class SceneGame : SceneBase
 
 		MSGCenter.GetInstance ().RunListener ("Msg_GameUIRefresh", null);
 		
-		GameObject winPath;
 		if (SDKManager.IsNativeAble())
-			winPath = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel1"));
+			winPanel = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel1"));
 		else
-			winPath = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel"));
-		winPanel = winPath;
+			winPanel = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel"));
 		winPanel.transform.SetParent (UIRoot, false);
 		winPanel.transform.SetAsLastSibling ();
 		} else {
@@ -578,12 +576,10 @@ public class SceneGame : SceneBase
 
 		MSGCenter.GetInstance ().RunListener ("Msg_GameUIRefresh", null);
 
-		GameObject winPath;
 		if (SDKManager.IsNativeAble())
-			winPath = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel1"));
+			winPanel = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel1"));
 		else
-			winPath = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel"));
-		winPanel = winPath;
+			winPanel = (GameObject)Instantiate (LoadingManager.GetInstance ().GetObject ("prefab/ui/winPanel"));
 		winPanel.transform.SetParent (UIRoot, false);
 		winPanel.transform.SetAsLastSibling ();
 	}

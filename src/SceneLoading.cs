@@ -45,7 +45,6 @@ public class SceneLoading : SceneBase {
 
 	IEnumerator LoadScene()
 	{
-		string lastView =LoadingManager.lastView;
 		string curView =LoadingManager.curView;
 
 		opt= SceneManager.LoadSceneAsync(curView);
