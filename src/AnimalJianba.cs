@@ -66,12 +66,12 @@ public class AnimalJianba : Target
 
 
         // Random sideways jitter of up to 1.5 either way, added on top of the configured X.
-        float sm = Random.Range(-1.5f, 1.5f);
+        float jitter = Random.Range(-1.5f, 1.5f);
 
         // Example: a distance of 30 and a PreLen of 2 put the target at z = 28.
         float z = distance - GameConfig.PreLen;
 
-        transform.position = new Vector3(0 + x + sm, 0.15f, z);
+        transform.position = new Vector3(0 + x + jitter, 0.15f, z);
         wall = Instantiate(LoadingManager.GetInstance().GetObject("prefab/wall/wall")) as GameObject;
         wall.transform.position = new Vector3(0, 0, z);
         // Only the last target to run Start stays registered as the shared aim center.

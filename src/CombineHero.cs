@@ -200,7 +200,7 @@ public class CombineHero : MonoBehaviour
 
 
 
-	public void MountEquip( GameObject root, string arrowName )
+	public void MountEquip( GameObject root, string parentName )
 	{
 		Transform[] transforms = root.GetComponentsInChildren<Transform>(true);
 		string path="prefab/arrow/jian"+UserData.GetInstance().GetEquipArrow().ToString();
@@ -209,7 +209,7 @@ public class CombineHero : MonoBehaviour
 		{
 			// Every transform with a matching name gets an arrow; only the last one stays
 			// referenced in arrow.
-			if (transforms[i].name == arrowName)
+			if (transforms[i].name == parentName)
 			{
 				Transform handleTransform = transforms[i];
 				arrow=Instantiate(LoadingManager.GetInstance().GetObject(path)) as GameObject;

@@ -250,16 +250,16 @@ public class GameData {
 		// cannot read it. The file is fetched with WWW and the loop busy-waits on the main thread
 		// until it finishes.
 		if(dataPath.Contains("://")){
-			WWW temppath = new WWW(dataPath);
+			WWW www = new WWW(dataPath);
 			while(true){
-				if(temppath.isDone){
+				if(www.isDone){
 					break;
 				}
 			}
 			
 			// A failed download leaves the old persistent copy in place.
-			if(string.IsNullOrEmpty(temppath.error)){
-				File.WriteAllBytes(startPath, temppath.bytes);
+			if(string.IsNullOrEmpty(www.error)){
+				File.WriteAllBytes(startPath, www.bytes);
 			}
 		}else if(File.Exists(dataPath)){
 			File.Copy(dataPath, startPath, true);

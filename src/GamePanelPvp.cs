@@ -415,10 +415,10 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
             time -= Time.deltaTime;
             float tFill = time / 10.75f;
             timeobj.GetComponent<Image>().fillAmount = tFill;
-            float door1 = 167f * (1 - tFill) + 79f;
-            float door2 = 244f - 242f * (1 - tFill);
-            float door3 = 14f - 12f * (1 - tFill);
-            timeobj.GetComponent<Image>().color = new Color(door1 / 255f, door2 / 255f, door3 / 255f, 1f);
+            float red = 167f * (1 - tFill) + 79f;
+            float green = 244f - 242f * (1 - tFill);
+            float blue = 14f - 12f * (1 - tFill);
+            timeobj.GetComponent<Image>().color = new Color(red / 255f, green / 255f, blue / 255f, 1f);
             Vector3 pos = GameShare.Hand.GetComponent<HeroContrl>().GetZhunxingPos();
             Vector2 scrPoint = shoot.WorldToScreenPoint(pos);
             // The screen point is rescaled to a 1080x1920 reference; on a 540x960 screen,

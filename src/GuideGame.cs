@@ -258,33 +258,33 @@ public class GuideGame :SceneBase
 
     public void ChangeArrow(object data)
     {
-        int num = arrows.Count;
+        int count = arrows.Count;
         // Assumes at least one arrow. An empty list throws here. The last arrow is removed only
         // while it is still parented to the scene, so an arrow that has been reparented elsewhere
         // is kept.
-        if (arrows[num - 1] != null && arrows[num - 1].transform.parent == transform)
+        if (arrows[count - 1] != null && arrows[count - 1].transform.parent == transform)
         {
-            Destroy(arrows[num - 1]);
-            arrows.RemoveAt(num - 1);
+            Destroy(arrows[count - 1]);
+            arrows.RemoveAt(count - 1);
         }
         SetArrow();
     }
 
     public void DestroyLastArrow(object data)
     {
-        int num = arrows.Count;
-        if (arrows[num - 1] != null && arrows[num - 1].transform.parent == transform)
+        int count = arrows.Count;
+        if (arrows[count - 1] != null && arrows[count - 1].transform.parent == transform)
         {
-            Destroy(arrows[num - 1]);
-            arrows.RemoveAt(num - 1);
+            Destroy(arrows[count - 1]);
+            arrows.RemoveAt(count - 1);
         }
     }
 
     public void UnloadArrow()
     {
-        int num = arrows.Count;
+        int count = arrows.Count;
         // Destroyed entries are skipped, and the list is always cleared afterwards.
-        for (int i = 0; i < num; i ++ )
+        for (int i = 0; i < count; i ++ )
         {
             if (arrows[i] != null)
             {
@@ -403,9 +403,9 @@ public class GuideGame :SceneBase
         canRuchang = false;
         RetryUI();
 
-        int num = arrows.Count;
+        int count = arrows.Count;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             Destroy(arrows[i]);
         }

@@ -10,7 +10,7 @@ public class PvpMatchPanel : MonoBehaviour
 {
     bool matched = false;
     float matchTime;
-    float count;
+    float elapsed;
     public Text PlayerName;
     public GameObject SelfCoin;
     public GameObject PlayerCoin;
@@ -30,7 +30,7 @@ public class PvpMatchPanel : MonoBehaviour
     {
         // Float Random.Range includes both ends, so the wait lasts 5 to 20 seconds.
         matchTime = Random.Range(5f, 20f);
-        count = 0;
+        elapsed = 0;
         // The int Random.Range excludes its upper bound, so the sex is 1 or 2.
         playerSex = Random.Range(1, 3);
         //对局机器人的数据
@@ -67,9 +67,9 @@ public class PvpMatchPanel : MonoBehaviour
     {
         if (!matched)
         {
-            count += Time.deltaTime;
-            time.text = ((int)count).ToString();
-            if (count >= matchTime)
+            elapsed += Time.deltaTime;
+            time.text = ((int)elapsed).ToString();
+            if (elapsed >= matchTime)
             {
                 // Set first so this block runs only once, even though DelayStart waits two more
                 // seconds.

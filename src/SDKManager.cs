@@ -221,7 +221,7 @@ public class SDKManager : MonoBehaviour
         _time.QuitCase();
     }
 
-    public static void ShowFullScreenAd(int z)
+    public static void ShowFullScreenAd(int position)
     {
         if(RemoveAD == 1){
             return;
@@ -232,15 +232,15 @@ public class SDKManager : MonoBehaviour
 			{
 				using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					jo.CallStatic("ShowFullScreenAd", z);
+					jo.CallStatic("ShowFullScreenAd", position);
 				}
 			}
 
 		}
 		else if (Application.platform == platIOS)
         {
-            // The iOS position is one-based. An Android z of 0 is sent as "1".
-            string re = "{\"page\":\"main\",\"position\":\"" + (z + 1).ToString() + "\",\"gapEnable\":\"false\"}";
+            // The iOS position is one-based. An Android position of 0 is sent as "1".
+            string re = "{\"page\":\"main\",\"position\":\"" + (position + 1).ToString() + "\",\"gapEnable\":\"false\"}";
             MetaUnity.invokeMeta(0x100003, re);
         }
     }

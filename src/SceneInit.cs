@@ -13,11 +13,11 @@ public class SceneInit : SceneBase
 
 		
 	float originX;
-	float z;
+	float targetZ;
 	bool rotate=false;
-	Vector3 temp=Vector3.zero;
+	Vector3 angles=Vector3.zero;
 	float speed=1;
-	float flag=1;
+	float direction=1;
 	
 	void Awake()
 	{
@@ -89,30 +89,30 @@ public class SceneInit : SceneBase
 		// Tilt changes of 0.04 or less are ignored to stop jitter.
 		if (Mathf.Abs(accer.x-originX)>0.04f)
 		{	
-			flag=-1;
+			direction=-1;
 			if (accer.x>originX)
 			{
-				flag=1;
+				direction=1;
 			}
 			originX=accer.x;
 			rotate=true;
 			// Target angle is x acceleration times 20, clamped to -20..20.
-			z=accer.x*20;
+			targetZ=accer.x*20;
 			
-			if (z>20)
+			if (targetZ>20)
 			{
-				z=20;
+				targetZ=20;
 			}
 
-			if (z<-20)
+			if (targetZ<-20)
 			{
-				z=-20;
+				targetZ=-20;
 			}
 
 			//反向区域
-			if (z<340&&z>180)
+			if (targetZ<340&&targetZ>180)
 			{
-				z=340;
+				targetZ=340;
 			}
 
 		}
@@ -122,27 +122,27 @@ public class SceneInit : SceneBase
 
 		if (rotate)
 		{
-			// Steps one degree per frame toward z and snaps to z when it passes it.
-			temp+=new Vector3(0,0,speed*flag);
+			// Steps one degree per frame toward targetZ and snaps to targetZ when it passes it.
+			angles+=new Vector3(0,0,speed*direction);
 
-			if (flag>0)
+			if (direction>0)
 			{
-				if (temp.z>=z)
+				if (angles.z>=targetZ)
 				{
-					temp.z=z;
+					angles.z=targetZ;
 					rotate=false;
 				}
 			}
 			else
 			{
-				if (temp.z<=z)
+				if (angles.z<=targetZ)
 				{
-					temp.z=z;
+					angles.z=targetZ;
 					rotate=false;
 				}
 			}
 			
-			cj.localEulerAngles=temp;
+			cj.localEulerAngles=angles;
 		}
 
 	}
