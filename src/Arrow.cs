@@ -166,7 +166,7 @@ public class Arrow : MonoBehaviour {
         {
             return;
         }
-        if (GameConfig.GetInstance().GameMode == 1 || (GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1)) 
+        if (GameConfig.GetInstance().GameMode == 1 || (GameConfig.GetInstance().GameMode == (int)GameModel.PVP && GameConfig.GetInstance().turn == 1)) 
         {
             if (UserData.GetInstance().GetEquipEffect() != 0)
             {
@@ -423,7 +423,7 @@ public class Arrow : MonoBehaviour {
     private int CalResult()
     {
         Vector2 arrowPos = new Vector2(hitPos.x, hitPos.y);
-        if((GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1) || GameConfig.GetInstance().GameMode == 1)
+        if((GameConfig.GetInstance().GameMode == (int)GameModel.PVP && GameConfig.GetInstance().turn == 1) || GameConfig.GetInstance().GameMode == 1)
         {
             // With the aim aid held, the local player's shot off a special level is scored as dead
             // center, as GetHitPos and StayOnJianBa also snap it to the center.
@@ -507,7 +507,7 @@ public class Arrow : MonoBehaviour {
         seq.AppendInterval(3.4f).AppendCallback(() =>
         {
             float z = 0;
-            if (GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1)
+            if (GameConfig.GetInstance().GameMode == (int)GameModel.PVP && GameConfig.GetInstance().turn == 1)
             {
                 z = -40f;
                 ManagerScene.CurScene.GetComponent<SceneGame>().handPlayer1.gameObject.SetActive(true);
@@ -666,7 +666,7 @@ public class Arrow : MonoBehaviour {
                 }
 
             }
-            else if (GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 2)
+            else if (GameConfig.GetInstance().GameMode == (int)GameModel.PVP && GameConfig.GetInstance().turn == 2)
             {
                 // Rival shots are taken in order from the bulls table; with HitNumPlayer1 counting
                 // down from 5, the first shot uses index 0 (5 - 5 - 1 would be -1, so

@@ -430,7 +430,7 @@ public class GameConfig {
 				}
 			}
 			
-			if(config.levelId >= 30 && !UserData.GetInstance().IsSuperLevelUnlock(1001)){
+			if(config.levelId >= GameShare.LevelMax && !UserData.GetInstance().IsSuperLevelUnlock(1001)){
 				UserData.GetInstance().UnlockSuperLevel(1001);
 			}
 		}else{
@@ -496,7 +496,7 @@ public class GameConfig {
 		
 		// Finishing any level at 30 or above unlocks the first super level once and sends
 		// Msg_UnlockSuper.
-		if(config.levelId >= 30 && !UserData.GetInstance().IsSuperLevelUnlock(1001)){
+		if(config.levelId >= GameShare.LevelMax && !UserData.GetInstance().IsSuperLevelUnlock(1001)){
 			UserData.GetInstance().UnlockSuperLevel(1001);
 			MSGCenter.GetInstance().RunListener("Msg_UnlockSuper", null);
 		}

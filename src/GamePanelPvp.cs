@@ -445,7 +445,7 @@ public class GamePanelPvp : MonoBehaviour, LayerOderInterface
         bool state = (bool)data;
         // Mode 1 always shows the items; mode 2 shows them only on the player's own turn,
         // otherwise they are hidden.
-        if (GameConfig.GetInstance().GameMode == 1 || (GameConfig.GetInstance().GameMode == 2 && GameConfig.GetInstance().turn == 1))
+        if (GameConfig.GetInstance().GameMode == 1 || (GameConfig.GetInstance().GameMode == (int)GameModel.PVP && GameConfig.GetInstance().turn == 1))
         {
             Item1.SetActive(state);
             Item2.SetActive(state);

@@ -478,10 +478,10 @@ public class SceneGame : SceneBase
 					} else if (PlayerPrefs.GetInt ("rate", 0) == 0
 					           && PlayerPrefs.GetInt ("winfive", 0) == 1
 					           && SDKManager.winNUm % 5 == 0
-					           && GameConfig.config.levelId != 30) {
+					           && GameConfig.config.levelId != GameShare.LevelMax) {
 						ShowComment ();
 					}
-					else if (GameConfig.config.levelId >= 30 
+					else if (GameConfig.config.levelId >= GameShare.LevelMax 
 						&& !UserData.GetInstance ().IsSuperLevelUnlock (1001)) {
 
 						// This popup replaces the win panel; the win panel is then opened when the
