@@ -488,11 +488,8 @@ public class Arrow : MonoBehaviour {
     /// <summary>
     /// After a hit, the camera pans to the target, holds for 3.4 seconds, and then swings back to
     /// the shooting spot. On the local player's turn in two-player mode it faces -40 degrees and
-    /// uses the player-1 hand.
-    /// </summary>
-    /// <summary>
-    /// Brings the camera back after a hit and then sends Msg_Ready. The sequence has the camera as
-    /// its target, so a retry that kills the camera's tweens ends it.
+    /// uses the player-1 hand. Then it sends Msg_Ready. The sequence has the camera as its target,
+    /// so a retry that kills the camera's tweens ends it.
     /// </summary>
     IEnumerator StopAndMove()
     {
