@@ -63,7 +63,7 @@ public class ArrowPanel : MonoBehaviour {
             RemainTime.text = string.Empty;
         }
         else {
-            int time = UserData.GetInstance().GetArrowData(index).lastTime;
+            int time = (int)UserData.GetInstance().GetArrowData(index).lastTime;
             if (time > 0) {
                 RemainTime.text = GameUtil.ConvertToTimeStr(time);
             }

@@ -69,7 +69,7 @@ public class BowPanel : MonoBehaviour {
             RemainTime.text = string.Empty;
         }
         else {
-            int time = UserData.GetInstance().GetBowData(index).lastTime;
+            int time = (int)UserData.GetInstance().GetBowData(index).lastTime;
             if (time > 0) {
                 RemainTime.text = GameUtil.ConvertToTimeStr(time);
             }

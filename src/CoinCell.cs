@@ -17,12 +17,12 @@ public class CoinCell : MonoBehaviour {
     CoinConfig config;
 
     private void Awake() {
-        MSGCenter.GetInstance().Register("Msg_PaySuccess", OnPaySuccess);
-        MSGCenter.GetInstance().Register("Msg_PayFaild", OnPayFail);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PaySuccess", OnPaySuccess);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PayFaild", OnPayFail);
     }
     private void OnDestroy() {
-        MSGCenter.GetInstance().Remove("Msg_PaySuccess", OnPaySuccess);
-        MSGCenter.GetInstance().Remove("Msg_PayFaild", OnPayFail);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PaySuccess", OnPaySuccess);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PayFaild", OnPayFail);
     }
     void Start () {
         config = GameData.GetInstance().CoinData[Index];
@@ -59,7 +59,7 @@ public class CoinCell : MonoBehaviour {
             SDKManager.Buy(config.iosId);
         }
         else {
-            MSGCenter.GetInstance().RunListener("Msg_PaySuccess", config.androidId);
+            BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_PaySuccess", config.androidId);
         }
     }
 

@@ -88,9 +88,9 @@ public class SightPanel : MonoBehaviour
         }
 
         SightData sightData = UserData.GetInstance().GetSightData(index);
-        // lastTime is in whole seconds. Positive values are shown as time left, zero
+        // lastTime is truncated to whole seconds. Positive values are shown as time left, zero
         // shows nothing, and negative values mean permanent.
-        int remain = sightData.lastTime;
+        int remain = (int)sightData.lastTime;
 
         if (remain > 0)
         {
